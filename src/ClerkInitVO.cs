@@ -52,7 +52,7 @@ public class ClerkInitVO : BaseVO
         foreach (var key in levelDic.Keys)
         {
             result = levelDic[key];
-            if (rn <= result)
+            if (rn < result)
             {
                 return key;
             }else{
@@ -70,7 +70,7 @@ public class ClerkInitVO : BaseVO
         foreach (var key in eduDic.Keys)
         {
             result = eduDic[key];
-            if (rn <= result)
+            if (rn < result)
             {
                 return key;
             }else{

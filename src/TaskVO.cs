@@ -1,0 +1,7 @@
+public class TaskVO : BaseVO
+{
+    public override void EncodeJson(LitJson.JsonData jsonData)
+    {
+        this.id = int.Parse(jsonData["id"].ToString());
+    }
+}
