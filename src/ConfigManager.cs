@@ -102,6 +102,16 @@ public class ConfigManager
         return GetVO<ConvContentVO>(id);
     }
 
+    public CaseVO GetCaseVO(int id)
+    {
+        return GetVO<CaseVO>(id);
+    }
+
+    public SceneVO GetSceneVO(int id)
+    {
+        return GetVO<SceneVO>(id);
+    }
+
     //按学历类型取
     public ClerkAttribVO GetClerkAttribVO(int id)
     {

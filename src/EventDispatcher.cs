@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// A list of listeners called in the order they were added. Listeners may add or remove listeners
-/// while a dispatch runs: those added wait for the next dispatch, those removed are not called.
+/// A list of listeners called in the order they were added. A dispatch calls the listeners it
+/// started with, so listeners may add or remove listeners while it runs.
 /// </summary>
 public class EventDispatcher<T>
 {
@@ -28,10 +28,7 @@ public class EventDispatcher<T>
     {
         foreach (Action<T> listener in listeners.ToArray())
         {
-            if (listeners.Contains(listener))
-            {
-                listener(data);
-            }
+            listener(data);
         }
     }
 }

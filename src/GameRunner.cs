@@ -10,7 +10,6 @@ using UnityEngine;
 public class GameRunner
 {
     private static List<GameRunner> runnerList = new List<GameRunner>();
-    private static MonoBehaviour currMainRunner;
 
     private Action<float> handler;
     private float delay;
@@ -26,18 +25,9 @@ public class GameRunner
     }
 
     /// <summary>
-    /// The MonoBehaviour that ticks the runners and hosts coroutines. A new main runner starts
-    /// with no runners.
+    /// The MonoBehaviour that ticks the runners and hosts coroutines.
     /// </summary>
-    public static MonoBehaviour CurrMainRunner
-    {
-        get { return currMainRunner; }
-        set
-        {
-            currMainRunner = value;
-            runnerList.Clear();
-        }
-    }
+    public static MonoBehaviour CurrMainRunner { get; set; }
 
     //已在运行时不重新计时
     public void Start()

@@ -16,11 +16,10 @@ public class UIManager
     public void ShowUI(string uiName, RectTransform parent = null)
     {
         BaseUI ui;
-        // A panel whose view was destroyed, as when the world is started again, is made anew.
-        if (!uiDic.TryGetValue(uiName, out ui) || ui.gameObject == null)
+        if (!uiDic.TryGetValue(uiName, out ui))
         {
             GameObject assets = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/" + uiName));
-            ui = (BaseUI)Activator.CreateInstance(Type.GetType(uiName), assets);
+            ui = (BaseUI)Activator.CreateInstance(Type.GetType(uiName), new object[] { assets });
             uiDic[uiName] = ui;
         }
         ui.SetParent(parent == null ? NormalLayer : parent);
@@ -30,7 +29,7 @@ public class UIManager
     public void HideUI(string uiName)
     {
         BaseUI ui;
-        if (uiDic.TryGetValue(uiName, out ui) && ui.gameObject != null)
+        if (uiDic.TryGetValue(uiName, out ui))
         {
             ui.HideUI();
         }

@@ -1,0 +1,7 @@
+public enum DayTimeType
+{
+    dawn,
+    dayTime,
+    dusk,
+    night,
+}
