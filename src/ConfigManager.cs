@@ -118,6 +118,11 @@ public class ConfigManager
         return GetVO<ClerkAttribVO>(id);
     }
 
+    public ClerkPreferenceVO GetClerkPreferenceVO(int id)
+    {
+        return GetVO<ClerkPreferenceVO>(id);
+    }
+
     //该经销商的全部道具
     public List<PropsVO> GetPropsWithSupplier(int supplierId)
     {

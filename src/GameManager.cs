@@ -29,6 +29,8 @@ public class GameManager
         EventManager eventManager = BaseSingle<EventManager>.GetInstance();
         eventManager.AddListener("PAUSE_GAME", e => pauseSet.Add(e.GetParameter<object>("ui")));
         eventManager.AddListener("PLAY_GAME", e => pauseSet.Remove(e.GetParameter<object>("ui")));
+        //签约新店员花费金币
+        eventManager.AddListener("GET_NEW_CLERK", e => Coin -= ClerkFormulaUtility.GetClerkSignCost(e.GetParameter<ClerkData>("clerkDA")));
     }
 
     /// <summary>
