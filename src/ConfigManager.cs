@@ -29,6 +29,7 @@ public class ConfigManager
         LoadTable<FairClerkVO>();
         LoadTable<FairStoreVO>();
         LoadTable<FeedbackVO>();
+        LoadTable<FloorThemeVO>();
         LoadTable<GameLevelVO>();
         LoadTable<GuideVO>();
         LoadTable<NewsVO>();

@@ -8,6 +8,18 @@ public static class GameConst
     //新游戏从第一天早上8点开始
     public const int NEW_GAME_TIME = 8 * 3600;
 
+    //商店营业时间：9点开门，22点关门
+    public const int STORE_OPEN_HOUR = 9;
+    public const int STORE_CLOSE_HOUR = 22;
+    //商店各层的Y：0为门前，1-5为楼层里的展柜层
+    public static readonly float[] STORE_LAYER_POS_Y = { 411, 244, 77, -89, -254, -426 };
+    //道具箱的容量
+    public const int CASE_BOX_CAPACITY = 10;
+    //店员体力上限，休息和抽烟的秒数
+    public const int CLERK_MAX_HP = 100;
+    public const float CLERK_REST_TIME = 5;
+    public const float CLERK_SMOKE_TIME = 3;
+
     //街道遮罩颜色
     public static Color dawnColor = new Color(0.4f, 0.4f, 0.7f, 0.3f);
     public static Color duskColor = new Color(0.9f, 0.5f, 0.2f, 0.3f);

@@ -20,6 +20,7 @@ public class GameMain : MonoBehaviour
         BaseSingle<ConfigManager>.GetInstance().LoadConfig();
         BaseSingle<GameManager>.GetInstance().NewGame();
         BaseSingle<SceneController>.GetInstance().EnterScene(StreetSC.SceneName, 1);
+        BaseSingle<UIManager>.GetInstance().ShowUI("StorefrontUI");
     }
 
     void Update()

@@ -75,6 +75,7 @@ public class GameManager
             StorePropsInfoData piDA = GetStorePropsInfoData(int.Parse(temp[0]));
             piDA.storeCount = int.Parse(temp[1]);
             piDA.purchaseCount = int.Parse(temp[2]);
+            piDA.isSign = true;//开局的道具都已签约
         }
 
         caseInfoDic = new Dictionary<int, StoreCaseInfoData>();
@@ -86,6 +87,8 @@ public class GameManager
             ciDA.storeCount = int.Parse(temp[1]);
             caseInfoDic.Add(ciDA.id, ciDA);
         }
+
+        BaseSingle<MyStoreManager>.GetInstance().NewGame(row);
     }
 
     //主循环每帧调用，推进游戏时间

@@ -1,0 +1,133 @@
+using System.Collections.Generic;
+using LitJson;
+
+/// <summary>
+/// The store: its floors with their inside cases and boxes, the front cases with the counter, and
+/// the work lists the clerks and the truck share.
+/// </summary>
+public class MyStoreManager
+{
+    public List<StoreFloorEntityData> floorList = new List<StoreFloorEntityData>();
+    public List<StoreFrontCaseEntityData> frontCaseList = new List<StoreFrontCaseEntityData>();
+    private Dictionary<string, StoreCaseBoxEntityData> caseBoxDic = new Dictionary<string, StoreCaseBoxEntityData>();
+
+    public List<StoreCaseItemUI> buildingCaseList = new List<StoreCaseItemUI>();//等待布置的展柜
+    public List<StoreFrontCaseItemUI> buildingFrontCaseList = new List<StoreFrontCaseItemUI>();//等待布置的门前柜
+    public List<StoreTruckEntityData> arriveTruckList = new List<StoreTruckEntityData>();//到店等待卸货的卡车
+    public List<StoreTruckEntityData> existenceTruckList = new List<StoreTruckEntityData>();
+    public List<StorePropsInfoData> needPlaceAnOrderProps = new List<StorePropsInfoData>();//需要进货的道具
+    public List<object> waitToPaymentVisitorList = new List<object>();//排队等待结账的客人，由客人部分加入
+    public List<SCBaseCounterFunctionData> freeCounterList = new List<SCBaseCounterFunctionData>();//没有店员的结帐台
+    public List<StoreCaseBoxItemUI> emptyCaseBoxList = new List<StoreCaseBoxItemUI>();//等待店员补货的道具箱
+
+    /// <summary>
+    /// Reads the store's cells of the new game row: floors "1,2"; insideCases
+    /// "floor_case_caseId_shelfType" (caseId 0 an empty slot, shelfType 1 auto-shelf); boxes
+    /// "floor_case_box_propsId_caseCount"; frontCases "index_caseId"; counter: the front index.
+    /// </summary>
+    public void NewGame(JsonData row)
+    {
+        foreach (string item in row["floors"].ToString().Split(','))
+        {
+            StoreFloorEntityData fDA = new StoreFloorEntityData();
+            fDA.floorIndex = int.Parse(item);
+            floorList.Add(fDA);
+        }
+
+        foreach (string item in row["insideCases"].ToString().Split(','))
+        {
+            string[] temp = item.Split('_');
+            StoreInsideCaseEntityData cDA = new StoreInsideCaseEntityData();
+            cDA.floorIndex = int.Parse(temp[0]);
+            cDA.caseIndex = int.Parse(temp[1]);
+            cDA.caseID = int.Parse(temp[2]);
+            cDA.cVO = BaseSingle<ConfigManager>.GetInstance().GetCaseVO(cDA.caseID);
+            SCBaseShelfFunctionData shelfFDA = new SCBaseShelfFunctionData();
+            shelfFDA.SCType = (StoreCaseFunctionType)int.Parse(temp[3]);
+            cDA.function = shelfFDA;
+            GetFloor(cDA.floorIndex).caseList.Add(cDA);
+        }
+
+        foreach (string item in row["boxes"].ToString().Split(','))
+        {
+            string[] temp = item.Split('_');
+            StoreCaseBoxEntityData bDA = new StoreCaseBoxEntityData();
+            bDA.floorIndex = int.Parse(temp[0]);
+            bDA.caseIndex = int.Parse(temp[1]);
+            bDA.boxIndex = int.Parse(temp[2]);
+            bDA.propsID = int.Parse(temp[3]);
+            StoreInsideCaseEntityData cDA = GetFloor(bDA.floorIndex).caseList.Find(c => c.caseIndex == bDA.caseIndex);
+            bDA.shelfFDA = cDA.function as SCBaseShelfFunctionData;
+            cDA.boxList.Add(bDA);
+            // 道具上架的地址 "楼层,展柜,箱子"
+            string pos = bDA.floorIndex + "," + bDA.caseIndex + "," + bDA.boxIndex;
+            bDA.spiDA = BaseSingle<GameManager>.GetInstance().GetStorePropsInfoData(bDA.propsID);
+            bDA.spiDA.caseBoxPos = pos;
+            bDA.spiDA.caseCount = int.Parse(temp[4]);
+            caseBoxDic.Add(pos, bDA);
+        }
+
+        foreach (string item in row["frontCases"].ToString().Split(','))
+        {
+            string[] temp = item.Split('_');
+            StoreFrontCaseEntityData fcDA = new StoreFrontCaseEntityData();
+            fcDA.caseIndex = int.Parse(temp[0]);
+            fcDA.caseID = int.Parse(temp[1]);
+            fcDA.cVO = BaseSingle<ConfigManager>.GetInstance().GetCaseVO(fcDA.caseID);
+            frontCaseList.Add(fcDA);
+        }
+
+        SCBaseCounterFunctionData counter = new SCBaseCounterFunctionData();
+        counter.sfcEtyDA = frontCaseList[int.Parse(row["counter"].ToString())];
+        counter.sfcEtyDA.function = counter;
+        freeCounterList.Add(counter);
+    }
+
+    private StoreFloorEntityData GetFloor(int floorIndex)
+    {
+        return floorList.Find(f => f.floorIndex == floorIndex);
+    }
+
+    public StoreCaseBoxEntityData GetStoreCaseBoxEtyData(string caseBoxPos)
+    {
+        return caseBoxDic[caseBoxPos];
+    }
+
+    //楼层里该展柜的数量，楼层-1为门前
+    public int GetStoreCaseCountInFloor(int floorIndex, int caseId)
+    {
+        if (floorIndex == -1)
+            return frontCaseList.FindAll(c => c.caseID == caseId).Count;
+        return GetFloor(floorIndex).caseList.FindAll(c => c.caseID == caseId).Count;
+    }
+
+    /// <summary>
+    /// Puts a case into the slot of caseUI (StoreCaseItemUI or StoreFrontCaseItemUI) and lists it
+    /// for a clerk to build. A clerk building the slot's previous case is freed by OnCaseChange.
+    /// </summary>
+    public void BuildingCase(BaseUI caseUI, int caseId)
+    {
+        CaseVO cVO = BaseSingle<ConfigManager>.GetInstance().GetCaseVO(caseId);
+        if (caseUI is StoreCaseItemUI)
+        {
+            StoreCaseItemUI itemUI = caseUI as StoreCaseItemUI;
+            itemUI.caseEtyDA.caseID = caseId;
+            itemUI.caseEtyDA.cVO = cVO;
+            itemUI.caseEtyDA.buildProgress = 0;
+            itemUI.caseEtyDA.OnCaseChange.Dispatcher();
+            itemUI.Refresh();
+            if (!buildingCaseList.Contains(itemUI))
+                buildingCaseList.Add(itemUI);
+        }
+        else
+        {
+            StoreFrontCaseItemUI itemUI = caseUI as StoreFrontCaseItemUI;
+            itemUI.sfcEtyDA.caseID = caseId;
+            itemUI.sfcEtyDA.cVO = cVO;
+            itemUI.sfcEtyDA.buildProgress = 0;
+            itemUI.Refresh();
+            if (!buildingFrontCaseList.Contains(itemUI))
+                buildingFrontCaseList.Add(itemUI);
+        }
+    }
+}

@@ -1,0 +1,4 @@
+//展柜功能的基类
+public class SCBaseFunctionData
+{
+}

@@ -1,0 +1,8 @@
+//进修
+public class SCDoMissionBehavior : BaseStoreClerkBehavior
+{
+    public SCDoMissionBehavior()
+    {
+        type = StoreClerkBehaviorType.mission;
+    }
+}

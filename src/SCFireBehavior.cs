@@ -1,0 +1,8 @@
+//解雇
+public class SCFireBehavior : BaseStoreClerkBehavior
+{
+    public SCFireBehavior()
+    {
+        type = StoreClerkBehaviorType.fire;
+    }
+}

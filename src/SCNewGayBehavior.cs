@@ -1,0 +1,8 @@
+//新店员
+public class SCNewGayBehavior : BaseStoreClerkBehavior
+{
+    public SCNewGayBehavior()
+    {
+        type = StoreClerkBehaviorType.newGay;
+    }
+}

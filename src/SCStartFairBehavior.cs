@@ -1,0 +1,8 @@
+//去展会
+public class SCStartFairBehavior : BaseStoreClerkBehavior
+{
+    public SCStartFairBehavior()
+    {
+        type = StoreClerkBehaviorType.startFair;
+    }
+}

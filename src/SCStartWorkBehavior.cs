@@ -1,0 +1,8 @@
+//上班
+public class SCStartWorkBehavior : BaseStoreClerkBehavior
+{
+    public SCStartWorkBehavior()
+    {
+        type = StoreClerkBehaviorType.startWork;
+    }
+}

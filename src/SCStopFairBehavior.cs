@@ -1,0 +1,8 @@
+//从展会回来
+public class SCStopFairBehavior : BaseStoreClerkBehavior
+{
+    public SCStopFairBehavior()
+    {
+        type = StoreClerkBehaviorType.stopFair;
+    }
+}

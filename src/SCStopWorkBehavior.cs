@@ -1,0 +1,8 @@
+//下班
+public class SCStopWorkBehavior : BaseStoreClerkBehavior
+{
+    public SCStopWorkBehavior()
+    {
+        type = StoreClerkBehaviorType.stopWork;
+    }
+}

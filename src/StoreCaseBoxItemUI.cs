@@ -1,0 +1,37 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+//展柜里的道具箱：道具图标和上架数量
+public class StoreCaseBoxItemUI : BaseUI
+{
+    public StoreCaseBoxEntityData boxEtyDA;
+    private Image img_props;
+    private Text txt_count;
+
+    public StoreCaseBoxItemUI(GameObject _assets) : base(_assets) { }
+
+    public static StoreCaseBoxItemUI GetNewEntity()
+    {
+        return new StoreCaseBoxItemUI(Object.Instantiate(Resources.Load<GameObject>("UI/StoreCaseBoxItemUI")));
+    }
+
+    protected override void InitUI()
+    {
+        base.InitUI();
+        img_props = GetComponentByChild<Image>("img_props");
+        txt_count = GetComponentByChild<Text>("txt_count");
+    }
+
+    public void SetData(StoreCaseBoxEntityData _boxEtyDA)
+    {
+        boxEtyDA = _boxEtyDA;
+        boxEtyDA.itemUI = this;
+        img_props.sprite = Resources.Load<Sprite>("Image/Props/" + boxEtyDA.spiDA.pVO.icon);
+        Refresh();
+    }
+
+    public void Refresh()
+    {
+        txt_count.text = boxEtyDA.spiDA.caseCount.ToString();
+    }
+}

@@ -1,0 +1,20 @@
+//店员行为类型，wait为默认值
+public enum StoreClerkBehaviorType
+{
+    wait,
+    payment,
+    shelves,
+    dischargeCargo,
+    buildingCase,
+    buildingFrontCase,
+    newGay,
+    fire,
+    startWork,
+    stopWork,
+    mission,
+    startFair,
+    stopFair,
+    tired,
+    rest,
+    smoke
+}
