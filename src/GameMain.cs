@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The start: the MonoBehaviour the engine runs. It builds the UI root, loads the config, begins a
-/// new game and enters the street; every frame it ticks the runners and the game clock.
+/// new game, enters the street and opens the storefront; every frame it ticks the runners and the
+/// game clock.
 /// </summary>
 public class GameMain : MonoBehaviour
 {

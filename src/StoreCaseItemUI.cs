@@ -26,6 +26,7 @@ public class StoreCaseItemUI : BaseUI
     public void SetData(StoreInsideCaseEntityData _caseEtyDA)
     {
         caseEtyDA = _caseEtyDA;
+        caseEtyDA.itemUI = this;
         Refresh();
     }
 

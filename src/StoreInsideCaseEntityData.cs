@@ -9,6 +9,7 @@ public class StoreInsideCaseEntityData : BaseVO
     public CaseVO cVO;
     public float buildProgress = 1;//布置进度，到1完成
     public SCBaseFunctionData function;
+    public StoreCaseItemUI itemUI;
     public List<StoreCaseBoxEntityData> boxList = new List<StoreCaseBoxEntityData>();
 
     private EventDispatcher<EventData> onCaseChange = new EventDispatcher<EventData>();
