@@ -16,4 +16,16 @@ public class NewsManager
         }
         return -1;
     }
+
+    //效果"1,折扣百分比"的新闻让家具城打折，没有时为1
+    public float Get家具城折扣()
+    {
+        foreach (NewsVO vo in currNewsList)
+        {
+            string[] temp = vo.effect.Split(',');
+            if (temp[0] == "1")
+                return 1 - int.Parse(temp[1]) / 100f;
+        }
+        return 1;
+    }
 }

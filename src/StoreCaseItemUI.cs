@@ -19,6 +19,7 @@ public class StoreCaseItemUI : BaseUI
     {
         base.InitUI();
         img_case = GetComponentByChild<Image>("img_case");
+        transfrom.GetComponent<Button>().onClick.AddListener(OnClickHandle);
         ani_building = transfrom.Find("ani_building").gameObject;
         ani_building.SetActive(false);
     }
@@ -42,5 +43,21 @@ public class StoreCaseItemUI : BaseUI
     {
         caseEtyDA.buildProgress = Mathf.Min(1, caseEtyDA.buildProgress + progress);
         return !caseEtyDA.IsBuilding;
+    }
+
+    //点击空位选择展柜，选中的展柜交给店员布置
+    private void OnClickHandle()
+    {
+        if (caseEtyDA.HasCase())
+            return;
+        StoreCaseListUI.ShowStoreCaseListUI(this);
+        StoreCaseListUI.OnSelect.AddListener(OnSelectCaseHandle);
+    }
+
+    private void OnSelectCaseHandle(EventData e)
+    {
+        StoreCaseListUI.OnSelect.RemoveAllListener();
+        BaseSingle<UIManager>.GetInstance().HideUI(StoreCaseListUI.UIName);
+        BaseSingle<MyStoreManager>.GetInstance().BuildingCase(this, e.GetParameter<StoreCaseInfoData>("sciDA").id);
     }
 }

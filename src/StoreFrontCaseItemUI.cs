@@ -18,6 +18,7 @@ public class StoreFrontCaseItemUI : BaseUI
     {
         base.InitUI();
         img_case = GetComponentByChild<Image>("img_case");
+        transfrom.GetComponent<Button>().onClick.AddListener(OnClickHandle);
     }
 
     public void SetData(StoreFrontCaseEntityData _sfcEtyDA)
@@ -39,5 +40,21 @@ public class StoreFrontCaseItemUI : BaseUI
     {
         sfcEtyDA.buildProgress = Mathf.Min(1, sfcEtyDA.buildProgress + progress);
         return !sfcEtyDA.IsBuilding;
+    }
+
+    //点击空位选择展柜，选中的展柜交给店员布置
+    private void OnClickHandle()
+    {
+        if (sfcEtyDA.HasCase())
+            return;
+        StoreCaseListUI.ShowStoreCaseListUI(this);
+        StoreCaseListUI.OnSelect.AddListener(OnSelectCaseHandle);
+    }
+
+    private void OnSelectCaseHandle(EventData e)
+    {
+        StoreCaseListUI.OnSelect.RemoveAllListener();
+        BaseSingle<UIManager>.GetInstance().HideUI(StoreCaseListUI.UIName);
+        BaseSingle<MyStoreManager>.GetInstance().BuildingCase(this, e.GetParameter<StoreCaseInfoData>("sciDA").id);
     }
 }
