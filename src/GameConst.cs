@@ -15,6 +15,11 @@ public static class GameConst
     public static readonly float[] STORE_LAYER_POS_Y = { 411, 244, 77, -89, -254, -426 };
     //道具箱的容量
     public const int CASE_BOX_CAPACITY = 10;
+    //营业时每隔多少游戏秒来一位顾客；排队多少秒后不满；参观展柜的秒数；顾客群体数（从1起）
+    public const int STORE_VISITOR_INTERVAL = 600;
+    public const float PAYMENT_FEEDBACK_TIME = 10;
+    public const float VISIT_CASE_TIME = 3;
+    public const int VISITOR_TYPE_COUNT = 4;
     //店员体力上限，休息和抽烟的秒数
     public const int CLERK_MAX_HP = 100;
     public const float CLERK_REST_TIME = 5;

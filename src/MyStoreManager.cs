@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using LitJson;
+using UnityEngine;
 
 /// <summary>
 /// The store: its floors with their inside cases and boxes, the front cases with the counter, and
@@ -16,9 +17,25 @@ public class MyStoreManager
     public List<StoreTruckEntityData> arriveTruckList = new List<StoreTruckEntityData>();//到店等待卸货的卡车
     public List<StoreTruckEntityData> existenceTruckList = new List<StoreTruckEntityData>();
     public List<StorePropsInfoData> needPlaceAnOrderProps = new List<StorePropsInfoData>();//需要进货的道具
-    public List<object> waitToPaymentVisitorList = new List<object>();//排队等待结账的客人，由客人部分加入
+    public List<SVPaymentBehavior> waitToPaymentVisitorList = new List<SVPaymentBehavior>();//排队等待结账的客人
     public List<SCBaseCounterFunctionData> freeCounterList = new List<SCBaseCounterFunctionData>();//没有店员的结帐台
     public List<StoreCaseBoxItemUI> emptyCaseBoxList = new List<StoreCaseBoxItemUI>();//等待店员补货的道具箱
+    public List<StoreVisitorEntityData> readyVisitorList = new List<StoreVisitorEntityData>();//等待进场的顾客
+    public List<StoreVisitorEntityData> existenceVisitor = new List<StoreVisitorEntityData>();//场上的顾客
+    public int CurrFloorIndex { get; private set; }//正在看的楼层
+    private List<StoreVisitorInfoData> openVisitorList = new List<StoreVisitorInfoData>();//已开启的顾客群体
+    private int visitorTimeSlot;//上一位顾客来的时段
+
+    public MyStoreManager()
+    {
+        BaseSingle<GameManager>.GetInstance().onGameTimeChange.AddListener(OnGameTimeChangeHandle);
+    }
+
+    //排队多久后顾客不满
+    public float PaymentFeedbackTime
+    {
+        get { return GameConst.PAYMENT_FEEDBACK_TIME; }
+    }
 
     /// <summary>
     /// Reads the store's cells of the new game row: floors "1,2"; insideCases
@@ -45,6 +62,12 @@ public class MyStoreManager
             SCBaseShelfFunctionData shelfFDA = new SCBaseShelfFunctionData();
             shelfFDA.SCType = (StoreCaseFunctionType)int.Parse(temp[3]);
             cDA.function = shelfFDA;
+            if (shelfFDA.SCType == StoreCaseFunctionType.visitCase)
+            {
+                SCFunction.SCBaseVisitCaseFunctionData visitFDA = new SCFunction.SCBaseVisitCaseFunctionData();
+                visitFDA.caseEtyDA = cDA;
+                cDA.function = visitFDA;
+            }
             GetFloor(cDA.floorIndex).caseList.Add(cDA);
         }
 
@@ -75,6 +98,18 @@ public class MyStoreManager
             fcDA.caseID = int.Parse(temp[1]);
             fcDA.cVO = BaseSingle<ConfigManager>.GetInstance().GetCaseVO(fcDA.caseID);
             frontCaseList.Add(fcDA);
+        }
+
+        CurrFloorIndex = floorList[0].floorIndex;
+        foreach (string item in row["visitors"].ToString().Split(','))
+        {
+            StoreVisitorInfoData sviDA = new StoreVisitorInfoData();
+            sviDA.id = int.Parse(item);
+            sviDA.isNew = true;
+            sviDA.isOpen = true;
+            sviDA.level = 1;
+            sviDA.taskList = new List<TaskData>();
+            openVisitorList.Add(sviDA);
         }
 
         SCBaseCounterFunctionData counter = new SCBaseCounterFunctionData();
@@ -129,5 +164,49 @@ public class MyStoreManager
             if (!buildingFrontCaseList.Contains(itemUI))
                 buildingFrontCaseList.Add(itemUI);
         }
+    }
+
+    //营业时每STORE_VISITOR_INTERVAL游戏秒来一位已开启群体的顾客
+    private void OnGameTimeChangeHandle(EventData e)
+    {
+        GameManager gameMgr = BaseSingle<GameManager>.GetInstance();
+        int slot = gameMgr.GamePassTime / GameConst.STORE_VISITOR_INTERVAL;
+        if (slot == visitorTimeSlot)
+            return;
+        visitorTimeSlot = slot;
+        int hour = gameMgr.GetCurrHour();
+        if (hour < GameConst.STORE_OPEN_HOUR || hour >= GameConst.STORE_CLOSE_HOUR || openVisitorList.Count == 0)
+            return;
+        StoreVisitorEntityData etyDA = new StoreVisitorEntityData();
+        etyDA.sviDA = openVisitorList[Random.Range(0, openVisitorList.Count)];
+        etyDA.floorIndex = CurrFloorIndex;
+        readyVisitorList.Add(etyDA);
+    }
+
+    //有货的道具箱里，道具的群体需求有该顾客群体的：箱子 - 道具ID
+    public Dictionary<StoreCaseBoxEntityData, int> CheckStoreCrowdBuyProps(StoreVisitorEntityData etyDA)
+    {
+        Dictionary<StoreCaseBoxEntityData, int> dic = new Dictionary<StoreCaseBoxEntityData, int>();
+        foreach (StoreCaseBoxEntityData bDA in caseBoxDic.Values)
+        {
+            if (bDA.IsActivity && bDA.spiDA.caseCount > 0 && bDA.spiDA.pVO.audience.ContainsKey(etyDA.sviDA.vVO.type))
+                dic.Add(bDA, bDA.propsID);
+        }
+        return dic;
+    }
+
+    //可参观且向该顾客群体推荐的展柜：展柜 - 展柜ID
+    public Dictionary<StoreInsideCaseEntityData, int> CheckStoreCrowdVisitCase(StoreVisitorEntityData etyDA)
+    {
+        Dictionary<StoreInsideCaseEntityData, int> dic = new Dictionary<StoreInsideCaseEntityData, int>();
+        foreach (StoreFloorEntityData fDA in floorList)
+        {
+            foreach (StoreInsideCaseEntityData cDA in fDA.caseList)
+            {
+                if (cDA.IsVisitCase && cDA.IsActivity && cDA.cVO.audience.ContainsKey(etyDA.sviDA.vVO.type))
+                    dic.Add(cDA, cDA.caseID);
+            }
+        }
+        return dic;
     }
 }

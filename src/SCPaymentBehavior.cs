@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 /// <summary>
 /// Takes a free counter, walks the clerk to it and stays while visitors wait to pay; once the queue
 /// is empty and no payment runs, the counter is freed again.
@@ -49,10 +51,19 @@ public class SCPaymentBehavior : BaseStoreClerkBehavior
         MoveToPos(counter.sfcEtyDA.itemUI.transfrom.anchoredPosition.x - 40, Payment);
     }
 
-    //客人部分在这里把队首的客人交给结帐台
+    //把队首的客人交给结帐台，后面的客人往前排
     void Payment()
     {
-        if (!counter.isPaymenting && BaseSingle<MyStoreManager>.GetInstance().waitToPaymentVisitorList.Count == 0)
+        List<SVPaymentBehavior> visitorList = BaseSingle<MyStoreManager>.GetInstance().waitToPaymentVisitorList;
+        if (!counter.isPaymenting && visitorList.Count > 0)
+        {
+            SVPaymentBehavior visitor = visitorList[0];
+            visitorList.RemoveAt(0);
+            counter.clerkDA = clerkEty.data;
+            visitor.TakeCounter(counter);
+            BaseSingle<EventManager>.GetInstance().Send("RESET_PAYMENT_VISITOR_POS");
+        }
+        else if (!counter.isPaymenting)
             ClerkFree();
     }
 }

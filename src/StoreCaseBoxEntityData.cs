@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 //展柜里的一个道具箱，上架数量记在道具的caseCount上
 public class StoreCaseBoxEntityData : BaseVO
 {
@@ -9,6 +11,61 @@ public class StoreCaseBoxEntityData : BaseVO
     public StorePropsInfoData spiDA;
     public bool isClerkCatch;//已有店员来补货
     public SCBaseShelfFunctionData shelfFDA;
+
+    private EventDispatcher<EventData> onPropsChange = new EventDispatcher<EventData>();
+    //箱子里换了道具
+    public EventDispatcher<EventData> OnPropsChange
+    {
+        get { return onPropsChange; }
+    }
+
+    //展柜布置好且道具在卖
+    public bool IsActivity
+    {
+        get { return Case.IsActivity && spiDA.IsOnSell; }
+    }
+
+    //热度：道具的人气
+    public float Heat
+    {
+        get { return spiDA.pVO.pop; }
+    }
+
+    public int TopAudienceType
+    {
+        get { return spiDA.pVO.topAudienceType; }
+    }
+
+    //自动上架的展柜缺货不扣评价
+    public bool CCHasFeedBackSafe
+    {
+        get { return shelfFDA.SCType == StoreCaseFunctionType.autoShelf; }
+    }
+
+    //展柜配置对各顾客群体的满意值，没配的群体为0
+    public Dictionary<int, int> CCFeedBack
+    {
+        get
+        {
+            Dictionary<int, int> dic = new Dictionary<int, int>();
+            for (int type = 1; type <= GameConst.VISITOR_TYPE_COUNT; type++)
+            {
+                int value;
+                Case.cVO.audFeedback.TryGetValue(type, out value);
+                dic[type] = value;
+            }
+            return dic;
+        }
+    }
+
+    private StoreInsideCaseEntityData Case
+    {
+        get
+        {
+            StoreFloorEntityData fDA = BaseSingle<MyStoreManager>.GetInstance().floorList.Find(f => f.floorIndex == floorIndex);
+            return fDA.caseList.Find(c => c.caseIndex == caseIndex);
+        }
+    }
 
     public int GetCaseLayer()
     {

@@ -24,6 +24,17 @@ public class StoreInsideCaseEntityData : BaseVO
         get { return HasCase() && buildProgress < 1; }
     }
 
+    //布置好的展柜才能用
+    public bool IsActivity
+    {
+        get { return HasCase() && !IsBuilding; }
+    }
+
+    public bool IsVisitCase
+    {
+        get { return function is SCFunction.SCBaseVisitCaseFunctionData; }
+    }
+
     public bool HasCase()
     {
         return caseID > 0;

@@ -18,6 +18,7 @@ public class StorefrontUI : BaseUI
     private List<StoreCaseBoxItemUI> boxItemList;
     private StoreTruckMgr truckMgr;
     private StoreClerkMgr clerkMgr;
+    private StoreVisitorMgr visitorMgr;
     private GameRunner runner;
     private bool isOpen;
 
@@ -67,6 +68,7 @@ public class StorefrontUI : BaseUI
 
         truckMgr = new StoreTruckMgr(this);
         clerkMgr = new StoreClerkMgr(this);
+        visitorMgr = new StoreVisitorMgr(this);
         runner = new GameRunner(OnRunnerHandle, 0, 0);
     }
 
@@ -75,6 +77,7 @@ public class StorefrontUI : BaseUI
         base.ShowUI();
         truckMgr.StartStore();
         clerkMgr.StartStore();
+        visitorMgr.StartStore();
         BaseSingle<EventManager>.GetInstance().AddListener("ADD_STORE_TIPS", OnAddStoreTipsHandle);
         // 在卡车管理之后收听，卸货的库存和自动上架已算好
         BaseSingle<EventManager>.GetInstance().AddListener("DISCHARGE_CARGO_COMPLETE", OnDischargeCargoCompleteHandle);
@@ -95,16 +98,20 @@ public class StorefrontUI : BaseUI
         }
         truckMgr.Update();
         clerkMgr.Update();
+        visitorMgr.Update();
     }
 
     private void OpenStore()
     {
         truckMgr.OpenStore();
+        visitorMgr.OpenStore();
     }
 
     private void CloseStore()
     {
         truckMgr.CloseStore();
+        //关门后顾客不再找新的东西，买了的结账后离开
+        visitorMgr.CleanStoreVisitor();
     }
 
     private void OnAddStoreTipsHandle(EventData e)

@@ -11,6 +11,8 @@ public class StoreTests
     static StorePropsInfoData Props(int id) => Game.GetStorePropsInfoData(id);
     static RectTransform StoreLayer => TestGame.Root("UIRoot").Find("NormalLayer/StorefrontUI(Clone)/storeLayer") as RectTransform;
     static Transform Clerk(string name) => Find(TestGame.Root("UIRoot"), "StoreClerkEntity(Clone)", name);
+    //这些测试里不来顾客
+    static void NoVisitors() => Game.onGameTimeChange.AddListener(e => Store.readyVisitorList.Clear());
 
     static Transform Find(Transform t, string node, string name)
     {
@@ -29,6 +31,7 @@ public class StoreTests
     public void AtOpeningATruckBringsTheOrderAndTheClerksUnloadAndRestock()
     {
         TestGame.Boot();
+        NoVisitors();
         EngineHost.Run(29, 0.5f);
         Assert.Equal(5000, Game.Money);
         Assert.Null(TestGame.Root("UIRoot").Find("NormalLayer/StorefrontUI(Clone)/streetLayer/TruckImageUI(Clone)"));
@@ -111,6 +114,7 @@ public class StoreTests
     public void TheOrderTakesSignedPropsOfSupplyingSuppliersAndAutoShelvesFillUpToTheStock()
     {
         TestGame.Boot();
+        NoVisitors();
         Props(1).isSign = false;
         Props(2).storeCount = 2;
         Props(2).purchaseCount = 6;
