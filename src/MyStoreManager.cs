@@ -39,8 +39,9 @@ public class MyStoreManager
 
     /// <summary>
     /// Reads the store's cells of the new game row: floors "1,2"; insideCases
-    /// "floor_case_caseId_shelfType" (caseId 0 an empty slot, shelfType 1 auto-shelf); boxes
-    /// "floor_case_box_propsId_caseCount"; frontCases "index_caseId"; counter: the front index.
+    /// "floor_case_caseId_shelfType" (caseId 0 an empty slot, shelfType 1 auto-shelf, 2 a visit
+    /// case); boxes "floor_case_box_propsId_caseCount"; frontCases "index_caseId"; counter: the
+    /// front index; visitors: the ids of the opened visitor kinds.
     /// </summary>
     public void NewGame(JsonData row)
     {
@@ -107,7 +108,6 @@ public class MyStoreManager
             sviDA.id = int.Parse(item);
             sviDA.isNew = true;
             sviDA.isOpen = true;
-            sviDA.level = 1;
             sviDA.taskList = new List<TaskData>();
             openVisitorList.Add(sviDA);
         }

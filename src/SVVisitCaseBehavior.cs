@@ -127,7 +127,6 @@ public class SVVisitCaseBehavior : BaseStoreVisitorBehavior
                 // Each reward tip adds 0.3 s, so 2 entries wait 0.6 + 0.5 = 1.1 s before the next
                 // need.
                 waitTime = 0.3f * dic.Count;
-                GameRunner.CurrMainRunner.StartCoroutine(FlyTips(dic));
 
                 if(dic.ContainsKey("coin"))
                 {
@@ -145,6 +144,9 @@ public class SVVisitCaseBehavior : BaseStoreVisitorBehavior
                 {
                     visitorEty.data.feedback += dic["addPraise"];
                 }
+                // Started after the rewards are read: FlyTips empties dic at once when the visitor's
+                // floor is not on screen.
+                GameRunner.CurrMainRunner.StartCoroutine(FlyTips(dic));
             }
             visitorEty.assets.ShowUI();
             visitCase = null;
