@@ -127,10 +127,12 @@ public class StoreVisitorMgr
             // New visitors start on the street layer (6) of floor 0.
             SetVisitorLayer(e, 0, 6);
 
-            e.ChangeBehavior(StoreVisitorBehaviorType.passStore);
-
             storeMgr.existenceVisitor.Add(etyVisDA);
             updateFun += e.Update;
+
+            // A visitor with an open task takes the quest step instead of shopping; it comes after
+            // the visitor is listed, since a quest with nothing on the shelves recycles it at once.
+            e.ChangeBehavior(etyVisDA.sviDA.HasTask() ? StoreVisitorBehaviorType.quest : StoreVisitorBehaviorType.passStore);
         }
     }
 

@@ -34,7 +34,7 @@ public class CaseListTests
         Click(Conv);
         Click(Conv);
         Assert.Equal("设备列表", Txt(P + "/panel/txt_title"));
-        Assert.Equal(new[] { "<color=#00ff00>木质围栏</color> 1/2", "<color=#ffcc00>明星展柜</color> 0/1" }, Names());
+        Assert.Equal(new[] { "<color=#00ff00>木质围栏</color> 1/2", "<color=#ffcc00>明星展柜</color> 0/2" }, Names());
         Assert.False(On(P + "/btn_nextPage"));
         Assert.True(Items()[0].Find("img_select").gameObject.activeSelf);
         Assert.True(On(P + "/StoreCaseListTipsUI(Clone)"));

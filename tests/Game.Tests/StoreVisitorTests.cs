@@ -12,10 +12,12 @@ public class StoreVisitorTests
     static string Screen => EngineHost.DescribeScreen();
 
     //只来测试放进来的顾客
-    static StoreVisitorEntityData Come(int visitorId)
+    static StoreVisitorEntityData Come(int visitorId, bool hasTask = false)
     {
         Game.onGameTimeChange.AddListener(e => Store.readyVisitorList.Clear());
         StoreVisitorInfoData sviDA = new StoreVisitorInfoData { id = visitorId, isNew = true, taskList = new List<TaskData>() };
+        if (hasTask)
+            sviDA.taskList.Add(new TaskData { isOpen = true });
         StoreVisitorEntityData etyDA = new StoreVisitorEntityData { sviDA = sviDA, floorIndex = 1 };
         Store.readyVisitorList.Add(etyDA);
         EngineHost.Step(0.5f);
@@ -127,10 +129,7 @@ public class StoreVisitorTests
         TestGame.Boot();
         Props(2).OffShelf();
         Props(3).OffShelf();
-        StoreVisitorEntityData etyDA = Come(1);
-        etyDA.sviDA.taskList.Add(new TaskData { isOpen = true });
-        Assert.True(etyDA.sviDA.HasTask());
-        Entity(etyDA).ChangeBehavior(StoreVisitorBehaviorType.quest);
+        StoreVisitorEntityData etyDA = Come(1, true);
         EngineHost.Run(4, 0.5f);
         Assert.Equal("floor1", Entity(etyDA).transform.parent.name);
         Assert.InRange(Entity(etyDA).transform.anchoredPosition.x, -300, -240);
@@ -139,7 +138,7 @@ public class StoreVisitorTests
         Assert.Equal(20, Props(1).storeCount);
 
         Props(1).OffShelf();
-        Entity(Come(1)).ChangeBehavior(StoreVisitorBehaviorType.quest);
+        Come(1, true);
         Assert.Empty(Store.existenceVisitor);
     }
 
