@@ -68,6 +68,17 @@ public class ConfigManager
         return vo as T;
     }
 
+    //一张表的全部配置
+    public List<T> GetVOList<T>() where T : BaseVO
+    {
+        List<T> list = new List<T>();
+        foreach (BaseVO vo in tableDic[typeof(T)].Values)
+        {
+            list.Add((T)vo);
+        }
+        return list;
+    }
+
     public TalentVO GetTalentVO(int id)
     {
         return GetVO<TalentVO>(id);

@@ -25,6 +25,12 @@ public static class GameConst
     public const float CLERK_REST_TIME = 5;
     public const float CLERK_SMOKE_TIME = 3;
 
+    //展会：闭展的整点；巴士每隔几小时一班；每种参展道具的数量；每多少人气来一位巴士游客
+    public const int FAIR_CLOSE_HOUR = 18;
+    public const int FAIR_BUS_INTERVAL = 3;
+    public const int FAIR_PROPS_COUNT = 20;
+    public const int FAIR_HEAT_PER_VISITOR = 5;
+
     //街道遮罩颜色
     public static Color dawnColor = new Color(0.4f, 0.4f, 0.7f, 0.3f);
     public static Color duskColor = new Color(0.9f, 0.5f, 0.2f, 0.3f);

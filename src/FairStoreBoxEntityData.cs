@@ -1,0 +1,23 @@
+//展台上的道具箱：开展时道具还在箱子里，店员开箱后才能买
+public class FairStoreBoxEntityData : BaseVO
+{
+    public int storeIndex;
+    public int boxIndex;
+    public int propsID;
+    public bool isDestroy;//正被对手破坏
+    public FairStoreBoxItemUI itemUI;
+
+    public bool IsInBox { get; set; } = true;
+
+    //已开箱，可以买
+    public bool IsActivity
+    {
+        get { return !IsInBox; }
+    }
+
+    //热度：道具的人气
+    public float Heat
+    {
+        get { return BaseSingle<ConfigManager>.GetInstance().GetPropsVO(propsID).pop; }
+    }
+}

@@ -1,0 +1,44 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// One store at the fair: its clerks, its props (each in its own box, listed to be shelved at the
+/// start), its heat (the sum of the props' popularity) and its sales.
+/// </summary>
+public class FairStoreEntityData : BaseVO
+{
+    public int storeIndex;
+    public string name;
+    public FairStoreLaneUI assets;
+    public ClerkData CounterClerk { get; set; }//守结帐台的店员
+    public bool hasWorkCounter;//店员已在结帐台
+    public int storeHeat;
+    public int sellRank;
+    public int sellCount;
+    public List<ClerkData> clerkList;
+    public List<int> readyVisitorList = new List<int>();//等待进场的顾客群体
+    public List<FVPaymentBehavior> waitToPaymentVisitorList = new List<FVPaymentBehavior>();
+    public List<FairPropsInfoData> emptyCasePropsList = new List<FairPropsInfoData>();//等待开箱上架的道具
+    private List<FairPropsInfoData> propsList = new List<FairPropsInfoData>();
+
+    public FairStoreEntityData(int _storeIndex, string _name, List<ClerkData> _clerkList, List<int> propsIds)
+    {
+        storeIndex = _storeIndex;
+        name = _name;
+        clerkList = _clerkList;
+        for (int i = 0; i < propsIds.Count; i++)
+        {
+            FairPropsInfoData fpiDA = new FairPropsInfoData();
+            fpiDA.pVO = BaseSingle<ConfigManager>.GetInstance().GetPropsVO(propsIds[i]);
+            fpiDA.storeCount = GameConst.FAIR_PROPS_COUNT;
+            fpiDA.caseBoxPos = storeIndex + "," + i;
+            propsList.Add(fpiDA);
+            emptyCasePropsList.Add(fpiDA);
+            storeHeat += fpiDA.pVO.pop;
+        }
+    }
+
+    public FairPropsInfoData GetFairPropsInfoData(int propsId)
+    {
+        return propsList.Find(p => p.pVO.id == propsId);
+    }
+}
