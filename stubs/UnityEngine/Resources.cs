@@ -35,7 +35,7 @@ namespace UnityEngine
         }
 
         // One line per node: "a/b: Comp1, Comp2", ".: Comps" for the root, "a/b < UI/Other" for an instance of
-        // another view; "#" starts a comment.
+        // another view, "a/b (inactive)" for a node that starts hidden; "#" starts a comment.
         static GameObject ParseView(string file, string name)
         {
             GameObject root = GameObject.CreateTemplate(name);
@@ -73,6 +73,9 @@ namespace UnityEngine
                     line = line.Substring(0, colon);
                 }
                 string nodePath = line.Trim();
+                bool inactive = nodePath.EndsWith("(inactive)");
+                if (inactive)
+                    nodePath = nodePath.Substring(0, nodePath.Length - "(inactive)".Length).Trim();
 
                 GameObject node;
                 if (nodePath == ".")
@@ -101,6 +104,8 @@ namespace UnityEngine
                     }
                 }
 
+                if (inactive)
+                    node.active = false;
                 foreach (string c in comps.Split(','))
                 {
                     string typeName = c.Trim();
