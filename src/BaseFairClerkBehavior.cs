@@ -31,6 +31,16 @@ public class BaseFairClerkBehavior
                 return new FCPaymentBehavior();
             case FairClerkBehaviorType.shelves:
                 return new FCShelvesBehavior();
+            case FairClerkBehaviorType.fixBox:
+                return new FCFixBoxBehavior();
+            case FairClerkBehaviorType.robGuest:
+                return new FCRobGuestBehavior();
+            case FairClerkBehaviorType.destructionBox:
+                return new FCDestructionBoxBehavior();
+            case FairClerkBehaviorType.dizzy:
+                return new FCDizzyBehavior();
+            case FairClerkBehaviorType.defense:
+                return new FCDefenseBehavior();
         }
         return new BaseFairClerkBehavior();
     }

@@ -3,5 +3,10 @@ public enum FairClerkBehaviorType
 {
     wait,
     payment,
-    shelves
+    shelves,
+    fixBox,
+    robGuest,
+    destructionBox,
+    dizzy,
+    defense
 }

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// One clerk at the fair: the clerk's look, where it stands (store lane and layer: 0 the shelves, 1
-/// the counter) and the current pooled behaviour.
+/// the counter, 2 the front) and the current pooled behaviour.
 /// </summary>
 public class FairClerkEntity
 {
@@ -43,7 +43,7 @@ public class FairClerkEntity
         currBehavior.EnterBehavior(this);
     }
 
-    //单数店在右占道：货架层从左边进，柜台层从右边进，双数店相反
+    //单数店在右占道：货架层从左边进，柜台层和门前从右边进，双数店相反
     public void ChangeLayer(int _storeIndex, int _layerIndex)
     {
         FairStoreLaneUI lane = BaseSingle<FairManager>.GetInstance().GetFairStoreData(_storeIndex).assets;
@@ -55,7 +55,7 @@ public class FairClerkEntity
         }
         else
         {
-            assets.SetParent(lane.counterlayer, false);
+            assets.SetParent(_layerIndex == 1 ? lane.counterlayer : lane.visitorFrontlayer, false);
             assets.anchoredPosition = new Vector2(440 * crood, 0);
         }
         storeIndex = _storeIndex;

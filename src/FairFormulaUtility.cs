@@ -22,4 +22,57 @@ public static class FairFormulaUtility
     {
         return Mathf.Max(1, 6 - (cDA.restock + cDA.addRestock) * 0.5f);
     }
+
+    //破坏货箱的秒数，搬运越高越快，至少3秒：搬运3为7秒
+    public static float FairDestructionBoxTime(ClerkData cDA)
+    {
+        return Mathf.Max(3, 10 - (cDA.carry + cDA.addCarry));
+    }
+
+    //修货箱的秒数，整理越高越快，至少2秒：整理4为6秒
+    public static float FairFixBoxTime(ClerkData cDA)
+    {
+        return Mathf.Max(2, 8 - (cDA.arrange + cDA.addArrange) * 0.5f);
+    }
+
+    //门前抢客的秒数，口才越高越快，至少3秒：口才4为6秒
+    public static float FairRobGuest(ClerkData cDA)
+    {
+        return Mathf.Max(3, 10 - (cDA.eloq + cDA.addEloq));
+    }
+
+    //抢走的热度：口才的两倍
+    public static int FairRobGuestHeat(ClerkData cDA)
+    {
+        return (cDA.eloq + cDA.addEloq) * 2;
+    }
+
+    //打架：速度加搬运高的赢，一样时防守方赢
+    public static ClerkData FairBattle(ClerkData attacker, ClerkData defender)
+    {
+        int atk = attacker.speed + attacker.addSpeed + attacker.carry + attacker.addCarry;
+        int def = defender.speed + defender.addSpeed + defender.carry + defender.addCarry;
+        return atk > def ? attacker : defender;
+    }
+
+    //奖励：前三名有名次奖励（第1名3份，第2名2份，第3名1份），再按销量加
+    public static int FairRewardFame(int sellRank, int sellCount)
+    {
+        return RankBonus(sellRank) * 10 + sellCount / 10;
+    }
+
+    public static int FairRewardMoney(int sellRank, int sellCount)
+    {
+        return RankBonus(sellRank) * 500 + sellCount * 10;
+    }
+
+    public static int FairRewardCoin(int sellRank, int sellCount)
+    {
+        return RankBonus(sellRank) + sellCount / 50;
+    }
+
+    private static int RankBonus(int sellRank)
+    {
+        return Mathf.Max(0, 4 - sellRank);
+    }
 }

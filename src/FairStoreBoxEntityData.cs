@@ -5,14 +5,16 @@ public class FairStoreBoxEntityData : BaseVO
     public int boxIndex;
     public int propsID;
     public bool isDestroy;//正被对手破坏
+    public bool isFix;//正在修
+    public bool isInComplete = true;//完好，被破坏后为false，修好再为true
     public FairStoreBoxItemUI itemUI;
 
     public bool IsInBox { get; set; } = true;
 
-    //已开箱，可以买
+    //已开箱、完好且不在修，可以买
     public bool IsActivity
     {
-        get { return !IsInBox; }
+        get { return !IsInBox && isInComplete && !isFix; }
     }
 
     //热度：道具的人气

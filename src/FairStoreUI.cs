@@ -1,11 +1,13 @@
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// The fair: the street where the visitor bus stops, one lane per store (top down in store order;
 /// odd stores mirrored: boxes on the left, counter on the right) and the tips layer. Showing it
 /// starts the fair's visitors and clerks, run every frame until the closing hour, when the stores
-/// are ranked by sales.
+/// are ranked by sales and our result is shown; confirming it adds the rewards and closes the fair.
+/// Store tips (ADD_STORE_TIPS) show for 3 seconds.
 /// </summary>
 public class FairStoreUI : BaseUI
 {
@@ -68,6 +70,7 @@ public class FairStoreUI : BaseUI
         clerkMgr.InitFairData();
         visitorMgr.StartFair();
         runner.Start();
+        BaseSingle<EventManager>.GetInstance().AddListener("ADD_STORE_TIPS", OnAddStoreTipsHandle);
     }
 
     private void OnRunnerHandle(float t)
@@ -77,6 +80,8 @@ public class FairStoreUI : BaseUI
             runner.Stop();
             visitorMgr.StopFair();
             RankStores();
+            ShowFairResultUI.OnComplete.AddListener(OnResultCompleteHandle);
+            ShowFairResultUI.ShowShowFairResultUI(BaseSingle<FairManager>.GetInstance().GetFairStoreData(0));
             return;
         }
         visitorMgr.Update();
@@ -89,5 +94,28 @@ public class FairStoreUI : BaseUI
         List<FairStoreEntityData> storeList = BaseSingle<FairManager>.GetInstance().storeList;
         foreach (FairStoreEntityData fsDA in storeList)
             fsDA.sellRank = 1 + storeList.FindAll(s => s.sellCount > fsDA.sellCount).Count;
+    }
+
+    private void OnAddStoreTipsHandle(EventData e)
+    {
+        RectTransform tip = StoreEntityTipsUI.GetTipEntity("TipsFairWarn");
+        tip.SetParent(tipsLayer, false);
+        tip.anchoredPosition = new Vector2(-246f, -459f);
+        tip.GetComponentByChild<Text>("obj/bg/txt_tips").text = e.GetParameter<string>("tips");
+        Object.Destroy(tip.gameObject, 3);
+    }
+
+    //领奖后闭展
+    private void OnResultCompleteHandle(EventData e)
+    {
+        ShowFairResultUI.OnComplete.RemoveAllListener();
+        BaseSingle<UIManager>.GetInstance().HideUI(ShowFairResultUI.UIName);
+        FairManager fairMgr = BaseSingle<FairManager>.GetInstance();
+        GameManager gameMgr = BaseSingle<GameManager>.GetInstance();
+        gameMgr.Money += fairMgr.rewardMoney;
+        gameMgr.Coin += fairMgr.rewardCoin;
+        BaseSingle<EventManager>.GetInstance().RemoveListener("ADD_STORE_TIPS", OnAddStoreTipsHandle);
+        visitorMgr.CleanFairData();
+        HideUI();
     }
 }

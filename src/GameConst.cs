@@ -30,6 +30,8 @@ public static class GameConst
     public const int FAIR_BUS_INTERVAL = 3;
     public const int FAIR_PROPS_COUNT = 20;
     public const int FAIR_HEAT_PER_VISITOR = 5;
+    //对手店每隔多少游戏秒进攻一次（第n家店开展n+1小时后第一次）
+    public const int FAIR_ATTACK_INTERVAL = 3600;
 
     //街道遮罩颜色
     public static Color dawnColor = new Color(0.4f, 0.4f, 0.7f, 0.3f);

@@ -12,7 +12,7 @@ public class GameManager
     public EventDispatcher<EventData> onGameTimeChange = new EventDispatcher<EventData>();
 
     public int Money { get; set; }
-    public int Coin { get; private set; }
+    public int Coin { get; set; }
     public int GamePassTime { get; private set; }
     public int MaxClerkCount { get; private set; }
 

@@ -187,10 +187,7 @@ public class ShowFairResultUI : BaseUI
         BaseSingle<FairManager>.GetInstance().rewardCoin = coin;
         BaseSingle<FairManager>.GetInstance().rewardFame = fame;
         BaseSingle<FairManager>.GetInstance().addTurnoverExp = _fsDA.sellCount;
-        // The cash reward stored on FairManager includes the sales count on top of the formula
-        // result, so it exceeds the "+money" shown. For example, money 200 with 50 sold stores
-        // 250.
-        BaseSingle<FairManager>.GetInstance().rewardMoney = money + _fsDA.sellCount;
+        BaseSingle<FairManager>.GetInstance().rewardMoney = money;
     }
 
 }
