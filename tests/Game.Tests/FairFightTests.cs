@@ -130,6 +130,7 @@ public class FairFightTests
         Assert.False(TestGame.Shows("NormalLayer/FairStoreUI(Clone)"));
         EngineHost.Run(1);
         Assert.NotEqual(time, game.GamePassTime);
+        Assert.Equal(0, TestGame.Root("UIRoot").Find("NormalLayer/FairStoreUI(Clone)/storeLayer").childCount);
     }
 
     [Fact]
