@@ -67,4 +67,13 @@ public class FairClerkEntity
         if (currBehavior != null)
             currBehavior.Update();
     }
+
+    //闭展：结束当前行为，店里不再派活
+    public void CleanUp()
+    {
+        currBehavior.ExitBehavior();
+        BaseFairClerkBehavior.RecoveryBehavior(currBehavior);
+        currBehavior = null;
+        storeEty.executeMgr.CleanUp();
+    }
 }

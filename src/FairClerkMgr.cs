@@ -26,6 +26,13 @@ public class FairClerkMgr
         }
     }
 
+    public void CleanFairData()
+    {
+        foreach (FairClerkEntity clerkEty in clerkList)
+            clerkEty.CleanUp();
+        clerkList.Clear();
+    }
+
     public void Update()
     {
         foreach (FairClerkEntity clerkEty in clerkList)

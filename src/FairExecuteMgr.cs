@@ -26,6 +26,17 @@ public class FairExecuteMgr
         eventMgr.AddListener("FAIR_FIX_BOX_RESULT", OnFixBoxResultHandle);
     }
 
+    //闭展时不再收听
+    public void CleanUp()
+    {
+        EventManager eventMgr = BaseSingle<EventManager>.GetInstance();
+        eventMgr.RemoveListener("FAIR_DEFENSE_BOX", OnDefenseHandle);
+        eventMgr.RemoveListener("FAIR_DEFENSE_ROBGUEST", OnDefenseHandle);
+        eventMgr.RemoveListener("FAIR_DEFENSE_BOX_RESULT", OnDefenseResultHandle);
+        eventMgr.RemoveListener("FAIR_DEFENSE_ROBGUEST_RESULT", OnDefenseResultHandle);
+        eventMgr.RemoveListener("FAIR_FIX_BOX_RESULT", OnFixBoxResultHandle);
+    }
+
     public void ClerkFree(FairClerkEntity clerkEty)
     {
         if (waitToDefenseList.Count > 0)

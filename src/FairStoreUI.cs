@@ -116,6 +116,7 @@ public class FairStoreUI : BaseUI
         gameMgr.Coin += fairMgr.rewardCoin;
         BaseSingle<EventManager>.GetInstance().RemoveListener("ADD_STORE_TIPS", OnAddStoreTipsHandle);
         visitorMgr.CleanFairData();
+        clerkMgr.CleanFairData();
         // The lanes with their boxes and clerks go, so the next fair builds its own.
         for (int i = storeLayer.childCount - 1; i >= 0; i--)
             Object.Destroy(storeLayer.GetChild(i).gameObject);

@@ -105,7 +105,7 @@ public class FairFightTests
     [Fact]
     public void AtClosingTheResultShowsOurRankAndConfirmAddsTheRewards()
     {
-        TestGame.Boot();
+        TestGame.Boot(3); // with this seed an attack is still on at closing, and its tip must go with the fair
         GameManager game = BaseSingle<GameManager>.GetInstance();
         Fair.OpenFair();
         EngineHost.Run(290, 1);
@@ -131,6 +131,7 @@ public class FairFightTests
         EngineHost.Run(1);
         Assert.NotEqual(time, game.GamePassTime);
         Assert.Equal(0, TestGame.Root("UIRoot").Find("NormalLayer/FairStoreUI(Clone)/storeLayer").childCount);
+        Assert.Equal(0, TestGame.Root("UIRoot").Find("NormalLayer/FairStoreUI(Clone)/tipsLayer").childCount);
     }
 
     [Fact]
