@@ -9,7 +9,7 @@ public class ClerkData : BaseVO
     public int eduType;//学历
     public int baseLV;//等级
     public int salary;//工资
-    public int hp = 100;//体力
+    public int hp = GameConst.CLERK_MAX_HP;//体力
     public int missionId;//进修计划ID
     //基础属性
     public int speed;

@@ -9,7 +9,7 @@ using UnityEngine.UI;
 public class ConversationUI : BaseUI
 {
     public const string UIName = "ConversationUI";
-    public static ConversationUI Instance;
+    private static ConversationUI Instance;
     private static EventDispatcher<EventData> onCompleteDispatcher;
 
     private Button btn;

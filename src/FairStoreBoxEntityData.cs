@@ -17,9 +17,9 @@ public class FairStoreBoxEntityData : BaseVO
         get { return !IsInBox && isInComplete && !isFix; }
     }
 
-    //热度：道具的人气
+    //热度：道具的热度
     public float Heat
     {
-        get { return BaseSingle<ConfigManager>.GetInstance().GetPropsVO(propsID).pop; }
+        get { return BaseSingle<ConfigManager>.GetInstance().GetPropsVO(propsID).heat; }
     }
 }

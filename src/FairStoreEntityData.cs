@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// One store at the fair: its clerks, its props (each in its own box, listed to be shelved at the
-/// start), its heat (the sum of the props' popularity) and its sales.
+/// start), its heat (the sum of the props' heat) and its sales.
 /// </summary>
 public class FairStoreEntityData : BaseVO
 {
@@ -37,7 +37,7 @@ public class FairStoreEntityData : BaseVO
             fpiDA.caseBoxPos = storeIndex + "," + i;
             propsList.Add(fpiDA);
             emptyCasePropsList.Add(fpiDA);
-            storeHeat += fpiDA.pVO.pop;
+            storeHeat += fpiDA.pVO.heat;
         }
     }
 

@@ -114,7 +114,6 @@ public class MyStoreManager
 
         SCBaseCounterFunctionData counter = new SCBaseCounterFunctionData();
         counter.sfcEtyDA = frontCaseList[int.Parse(row["counter"].ToString())];
-        counter.sfcEtyDA.function = counter;
         freeCounterList.Add(counter);
     }
 

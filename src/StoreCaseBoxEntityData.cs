@@ -25,10 +25,10 @@ public class StoreCaseBoxEntityData : BaseVO
         get { return Case.IsActivity && spiDA.IsOnSell; }
     }
 
-    //热度：道具的人气
+    //热度：道具的热度
     public float Heat
     {
-        get { return spiDA.pVO.pop; }
+        get { return spiDA.pVO.heat; }
     }
 
     public int TopAudienceType

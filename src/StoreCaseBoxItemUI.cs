@@ -30,14 +30,14 @@ public class StoreCaseBoxItemUI : BaseUI
         Refresh();
     }
 
-    //顾客拿走count个：上架数和库存都减少，库存里还有就等店员补货
+    //顾客拿走count个：上架数和库存都减少，库存里还有就等店员补货（自动上架的箱子到货时才补）
     public void SubProps(int count)
     {
         boxEtyDA.spiDA.caseCount -= count;
         boxEtyDA.spiDA.storeCount -= count;
         Refresh();
         MyStoreManager msm = BaseSingle<MyStoreManager>.GetInstance();
-        if (boxEtyDA.HasStock() && !boxEtyDA.isClerkCatch && !msm.emptyCaseBoxList.Contains(this))
+        if (boxEtyDA.shelfFDA.SCType != StoreCaseFunctionType.autoShelf && boxEtyDA.HasStock() && !boxEtyDA.isClerkCatch && !msm.emptyCaseBoxList.Contains(this))
             msm.emptyCaseBoxList.Add(this);
     }
 

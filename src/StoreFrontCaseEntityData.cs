@@ -5,7 +5,6 @@ public class StoreFrontCaseEntityData : BaseVO
     public int caseID;
     public CaseVO cVO;
     public float buildProgress = 1;//布置进度，到1完成
-    public SCBaseFunctionData function;
     public StoreFrontCaseItemUI itemUI;
 
     public bool IsBuilding

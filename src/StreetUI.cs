@@ -6,7 +6,6 @@ using UnityEngine.UI;
 /// </summary>
 public class StreetUI : BaseUI
 {
-    public const string UIName = "StreetUI";
     private static StreetUI Instance;
 
     private Text txt_name;

@@ -40,13 +40,13 @@ namespace UnityEngine
                 timed.Add((obj, now + delay));
         }
 
-        // One frame: Start (once) and Update of every enabled MonoBehaviour on an active object, then the
+        // One frame: Start (once) and Update of every MonoBehaviour on an active object, then the
         // coroutines, then the destroys that are due. Objects made during the frame first update next frame.
         public static void Step(float deltaTime)
         {
             frame++;
             Time.unscaledDeltaTime = deltaTime;
-            Time.deltaTime = deltaTime * Time.timeScale;
+            Time.deltaTime = deltaTime;
             now += Time.deltaTime;
 
             world.RemoveAll(go => go.destroyed);
@@ -93,12 +93,12 @@ namespace UnityEngine
                 Object.DestroyImmediate(obj);
         }
 
-        static bool Runs(MonoBehaviour mb) => mb != null && mb.enabled && mb.gameObject.activeInHierarchy;
+        static bool Runs(MonoBehaviour mb) => mb != null && mb.gameObject.activeInHierarchy;
 
         static void Collect(GameObject go, List<MonoBehaviour> into)
         {
             foreach (Component c in go.components)
-                if (c is MonoBehaviour mb && mb.enabled)
+                if (c is MonoBehaviour mb)
                     into.Add(mb);
             foreach (Transform child in go.transform.children)
                 if (child.gameObject.active)
@@ -128,7 +128,6 @@ namespace UnityEngine
             now = 0;
             Time.deltaTime = 0;
             Time.unscaledDeltaTime = 0;
-            Time.timeScale = 1;
         }
 
         // The screen as text: one line per active object, two spaces per level, with what it shows.
@@ -146,8 +145,6 @@ namespace UnityEngine
             var parts = new List<string>();
             foreach (Component c in go.components)
             {
-                if (c is Behaviour b && !b.enabled)
-                    continue;
                 if (c is Text text)
                     parts.Add("Text \"" + (text.text ?? "").Replace("\n", "\\n") + "\"");
                 else if (c is Image image)

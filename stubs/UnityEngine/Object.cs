@@ -33,7 +33,6 @@ namespace UnityEngine
         }
 
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public static implicit operator bool(Object o) => !IsNull(o);
         public override bool Equals(object other) => other is Object o ? this == o : other == null && IsNull(this);
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => name + " (" + GetType().FullName + ")";
@@ -82,17 +81,9 @@ namespace UnityEngine
         {
             if (IsNull(original))
                 throw new ArgumentException("The Object you want to instantiate is null.");
-            if (original is GameObject go)
-                return (T)(Object)Cloner.CloneTree(go, go.name + "(Clone)", true);
-            if (original is Component comp)
-            {
-                Dictionary<Object, Object> map = Cloner.NewMap();
-                Cloner.CloneTree(comp.gameObject, comp.gameObject.name + "(Clone)", true, map);
-                return (T)map[comp];
-            }
-            Object copy = original.ShallowCopy();
-            copy.name = original.name + "(Clone)";
-            return (T)copy;
+            // The game only copies GameObjects.
+            GameObject go = original as GameObject;
+            return (T)(Object)Cloner.CloneTree(go, go.name + "(Clone)", true);
         }
     }
 
@@ -110,7 +101,6 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        public bool enabled { get; set; } = true;
     }
 
     public class YieldInstruction
@@ -130,49 +120,29 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
-        readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        readonly IEnumerator routine;
         internal bool done;
         internal long lastFrame;
         internal double waitUntil;
-        internal Coroutine waitFor;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            stack.Push(routine);
+            this.routine = routine;
         }
 
-        // Runs the routine up to its next yield; a yielded IEnumerator runs nested in the same step.
+        // Runs the routine up to its next yield: null waits a frame, WaitForSeconds that many seconds.
         internal void Advance()
         {
             lastFrame = EngineHost.frame;
             waitUntil = 0;
-            waitFor = null;
-            while (stack.Count > 0)
-            {
-                IEnumerator top = stack.Peek();
-                if (!top.MoveNext())
-                {
-                    stack.Pop();
-                    continue;
-                }
-                object current = top.Current;
-                if (current is IEnumerator nested)
-                {
-                    stack.Push(nested);
-                    continue;
-                }
-                if (current is WaitForSeconds wait)
-                    waitUntil = EngineHost.now + wait.seconds;
-                else if (current is Coroutine other)
-                    waitFor = other;
-                return;
-            }
-            done = true;
+            if (!routine.MoveNext())
+                done = true;
+            else if (routine.Current is WaitForSeconds wait)
+                waitUntil = EngineHost.now + wait.seconds;
         }
 
-        internal bool Ready => lastFrame != EngineHost.frame && EngineHost.now + 1e-6 >= waitUntil
-                               && (waitFor == null || waitFor.done);
+        internal bool Ready => lastFrame != EngineHost.frame && EngineHost.now + 1e-6 >= waitUntil;
     }
 
     public class MonoBehaviour : Behaviour
@@ -203,9 +173,7 @@ namespace UnityEngine
             }
             if (info == null)
                 return;
-            object result = info.Invoke(this, BindingFlags.DoNotWrapExceptions, null, null, null);
-            if (result is IEnumerator routine)
-                StartCoroutine(routine);
+            info.Invoke(this, BindingFlags.DoNotWrapExceptions, null, null, null);
         }
     }
 
@@ -296,12 +264,10 @@ namespace UnityEngine
     {
         static readonly Dictionary<Type, List<FieldInfo>> fieldCache = new Dictionary<Type, List<FieldInfo>>();
 
-        internal static Dictionary<Object, Object> NewMap() => new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
 
-        internal static GameObject CloneTree(GameObject original, string name, bool live,
-                                             Dictionary<Object, Object> map = null)
+        internal static GameObject CloneTree(GameObject original, string name, bool live)
         {
-            map = map ?? NewMap();
+            var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             GameObject copy = CopyNode(original, null, live, map);
             copy.name = name;
             foreach (Object o in map.Values)

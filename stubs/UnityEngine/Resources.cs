@@ -9,7 +9,6 @@ namespace UnityEngine
     public static class Resources
     {
         internal static readonly Dictionary<(Type, string), Object> cache = new Dictionary<(Type, string), Object>();
-        static readonly Dictionary<string, Type> componentTypes = new Dictionary<string, Type>();
 
         // GameObject: a template from <root>/<path>.prefab, outside the live world (callers Instantiate it).
         // TextAsset: <root>/<path>.json. Sprite, RuntimeAnimatorController: blank placeholders named after the path.
@@ -57,12 +56,6 @@ namespace UnityEngine
                 {
                     view = line.Substring(lt + 1);
                     line = line.Substring(0, lt);
-                    int viewColon = view.IndexOf(':');
-                    if (viewColon >= 0)
-                    {
-                        line += view.Substring(viewColon);
-                        view = view.Substring(0, viewColon);
-                    }
                     view = view.Trim();
                 }
                 string comps = "";
@@ -137,43 +130,12 @@ namespace UnityEngine
             return t;
         }
 
-        // By type name: UnityEngine, then UnityEngine.UI, then any loaded assembly (so game scripts can be named).
+        // By type name, in UnityEngine or UnityEngine.UI.
         static Type ComponentType(string name)
         {
-            if (componentTypes.TryGetValue(name, out Type found))
-                return found;
             Assembly engine = typeof(Object).Assembly;
-            found = engine.GetType("UnityEngine." + name) ?? engine.GetType("UnityEngine.UI." + name);
-            if (found == null)
-            {
-                foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
-                {
-                    Type[] types;
-                    try
-                    {
-                        types = asm.GetTypes();
-                    }
-                    catch (ReflectionTypeLoadException e)
-                    {
-                        types = e.Types;
-                    }
-                    foreach (Type t in types)
-                    {
-                        if (t != null && (t.Name == name || t.FullName == name) && typeof(Component).IsAssignableFrom(t))
-                        {
-                            found = t;
-                            break;
-                        }
-                    }
-                    if (found != null)
-                        break;
-                }
-            }
-            if (found != null && !typeof(Component).IsAssignableFrom(found))
-                found = null;
-            if (found != null)
-                componentTypes[name] = found;
-            return found;
+            Type found = engine.GetType("UnityEngine." + name) ?? engine.GetType("UnityEngine.UI." + name);
+            return found != null && typeof(Component).IsAssignableFrom(found) ? found : null;
         }
     }
 }

@@ -12,7 +12,6 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction call) => listeners.Add(call);
         public void RemoveListener(UnityAction call) => listeners.RemoveAll(l => l.Equals(call));
-        public void RemoveAllListeners() => listeners.Clear();
 
         // Listeners added or removed while invoking take effect from the next Invoke.
         public void Invoke()
@@ -61,7 +60,7 @@ namespace UnityEngine.UI
         static readonly Regex RichTag = new Regex("</?(b|i|color|size|material|quad)(=[^>]*)?>");
 
         public string text { get; set; } = "";
-        public int fontSize = 30;
+        const float FontSize = 30;
 
         // Width of the text less its rich-text tags: half the font size per character, a full one for wide
         // (CJK) characters.
@@ -71,7 +70,7 @@ namespace UnityEngine.UI
             {
                 float width = 0;
                 foreach (char ch in RichTag.Replace(text ?? "", ""))
-                    width += ch >= '\u2E80' ? fontSize : fontSize * 0.5f;
+                    width += ch >= '\u2E80' ? FontSize : FontSize * 0.5f;
                 return width;
             }
         }

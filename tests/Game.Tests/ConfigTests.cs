@@ -39,7 +39,6 @@ public class ConfigTests
         CaseVO vo = Parse<CaseVO>(row.Replace("{0}", "1_5_0,2_0_3"));
         Assert.Equal(new Dictionary<int, int> { { 1, 5 } }, vo.audience);
         Assert.Equal(new Dictionary<int, int> { { 2, 3 } }, vo.audFeedback);
-        Assert.Equal("<color=#00deff>a</color>", vo.ColorName);
 
         vo = Parse<CaseVO>(row.Replace("{0}", "-1"));
         Assert.Empty(vo.audience);

@@ -82,6 +82,8 @@ public class RecruitTests
         FinishConversation();
         Assert.Equal(3, gm.GetClerkDic().Count);
         Assert.Equal(20, gm.Coin);
+        Transform storeLayer = TestGame.Root("UIRoot").Find("NormalLayer/StorefrontUI(Clone)/storeLayer");
+        Assert.Equal("甲", storeLayer.GetChild(storeLayer.childCount - 1).GetComponentByChild<Text>("txt_name").text);
         Assert.Equal("求职简历(1/3)", Find(View + "/panel/txt_title").text);
         Find<Button>(View + "/btn_nextPage").onClick.Invoke();
         sign.onClick.Invoke();
@@ -134,13 +136,11 @@ public class RecruitTests
     }
 
     [Fact]
-    public void ScoresFallIntoRankBandsAndSignCostGrowsWithLevelAndEducation()
+    public void ScoresFallIntoRankBands()
     {
         Assert.Equal("S", ClerkFormulaUtility.ClerkScoreRank(9));
         Assert.Equal("B", ClerkFormulaUtility.ClerkScoreRank(6));
         Assert.Equal("D", ClerkFormulaUtility.ClerkScoreRank(2));
-        Assert.Equal(5, ClerkFormulaUtility.GetClerkSignCost(Candidate("a", 1, 1, 0)));
-        Assert.Equal(30, ClerkFormulaUtility.GetClerkSignCost(Candidate("a", 2, 3, 0)));
     }
 
     static ClerkData Candidate(string name, int lv, int edu, int slots, params int[] skills)

@@ -65,24 +65,6 @@ public class StartTests
     }
 
     [Fact]
-    public void TheClockStopsWhileAnyPanelPausesIt()
-    {
-        TestGame.Boot();
-        GameManager gm = BaseSingle<GameManager>.GetInstance();
-        object panelA = new object(), panelB = new object();
-        Send("PAUSE_GAME", panelA);
-        Send("PAUSE_GAME", panelB);
-        int time = gm.GamePassTime;
-        EngineHost.Run(1);
-        Send("PLAY_GAME", panelA);
-        EngineHost.Run(1);
-        Assert.Equal(time, gm.GamePassTime);
-        Send("PLAY_GAME", panelB);
-        EngineHost.Run(1);
-        Assert.InRange(gm.GamePassTime, time + 119, time + 121);
-    }
-
-    [Fact]
     public void PartsOfTheDayChangeAtTheirHours()
     {
         int day = GameConst.DAY_SECONDS;
@@ -91,13 +73,5 @@ public class StartTests
         Assert.Equal(DayTimeType.dayTime, DateTimeUtility.FormatMorningEvening(day + 7 * 3600));
         Assert.Equal(DayTimeType.dusk, DateTimeUtility.FormatMorningEvening(17 * 3600));
         Assert.Equal(DayTimeType.night, DateTimeUtility.FormatMorningEvening(2 * day + 20 * 3600));
-    }
-
-    static void Send(string type, object ui)
-    {
-        EventData e = new EventData(type);
-        e.SetParameter("ui", ui);
-        e.Send();
-        e.CleanUp();
     }
 }

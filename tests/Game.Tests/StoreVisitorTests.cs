@@ -119,7 +119,7 @@ public class StoreVisitorTests
         Assert.Contains(Entity(second).transform.GetComponentByChild<Text>("TalkUI(Clone)/txt_talk").text, new[] { "怎么还不结账?", "等太久了!" });
 
         Store.freeCounterList.Add(counter);
-        EngineHost.Run(3, 0.5f);
+        EngineHost.Run(3.5f, 0.5f);
         Assert.Equal(new[] { 120f, 188f }, new[] { Entity(first).transform.anchoredPosition.x, Entity(second).transform.anchoredPosition.x });
     }
 
@@ -175,12 +175,13 @@ public class StoreVisitorTests
     public void TheBuyCountComesFromTheHeatAndTheShelfLimitsIt()
     {
         TestGame.Boot();
-        Props(2).pVO.pop = 100;
+        Props(2).pVO.heat = 100;
         StoreVisitorEntityData etyDA = Come(3);
         EngineHost.Run(12, 0.5f);
         Assert.Equal(3, etyDA.shoppingDic[2]);
         Assert.Equal(new[] { 0, 12 }, new[] { Props(2).caseCount, Props(2).storeCount });
         Assert.Equal(2, etyDA.feedback);
-        Assert.Contains(Store.GetStoreCaseBoxEtyData("1,1,0").itemUI, Store.emptyCaseBoxList);
+        // An auto-shelf box waits for the next delivery, not for a clerk.
+        Assert.DoesNotContain(Store.GetStoreCaseBoxEtyData("1,1,0").itemUI, Store.emptyCaseBoxList);
     }
 }

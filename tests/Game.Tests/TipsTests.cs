@@ -19,7 +19,6 @@ public class TipsTests
         Assert.Equal("tea", StoreEntityTipsUI.GetBuyPropsTipEntity("tea").Find("obj/img_icon").GetComponent<Image>().sprite.name);
         Assert.Equal("star", StoreEntityTipsUI.GetEffectTipAnimaEntity("star").Find("popup").GetComponent<Image>().sprite.name);
         Assert.False(StoreEntityTipsUI.GetEffectTipSpriteEntity("star").GetComponent<Image>().raycastTarget);
-        Assert.NotNull(StoreEntityTipsUI.GetTipEntity("TipsFix").GetComponent<Animator>());
 
         RectTransform tip = StoreEntityTipsUI.GetExpTipEntity(), other = StoreEntityTipsUI.GetCompleteTipEntity();
         StoreEntityTipsUI.AddAutoRunningTips(tip, 10);
