@@ -81,6 +81,7 @@ public class MyStoreManager
             bDA.boxIndex = int.Parse(temp[2]);
             bDA.propsID = int.Parse(temp[3]);
             StoreInsideCaseEntityData cDA = GetFloor(bDA.floorIndex).caseList.Find(c => c.caseIndex == bDA.caseIndex);
+            bDA.caseEtyDA = cDA;
             bDA.shelfFDA = cDA.function as SCBaseShelfFunctionData;
             cDA.boxList.Add(bDA);
             // 道具上架的地址 "楼层,展柜,箱子"

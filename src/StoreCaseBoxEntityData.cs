@@ -11,6 +11,7 @@ public class StoreCaseBoxEntityData : BaseVO
     public StorePropsInfoData spiDA;
     public bool isClerkCatch;//已有店员来补货
     public SCBaseShelfFunctionData shelfFDA;
+    public StoreInsideCaseEntityData caseEtyDA;//所在的展柜
 
     private EventDispatcher<EventData> onPropsChange = new EventDispatcher<EventData>();
     //箱子里换了道具
@@ -22,7 +23,7 @@ public class StoreCaseBoxEntityData : BaseVO
     //展柜布置好且道具在卖
     public bool IsActivity
     {
-        get { return Case.IsActivity && spiDA.IsOnSell; }
+        get { return caseEtyDA.IsActivity && spiDA.IsOnSell; }
     }
 
     //热度：道具的热度
@@ -51,25 +52,16 @@ public class StoreCaseBoxEntityData : BaseVO
             for (int type = 1; type <= GameConst.VISITOR_TYPE_COUNT; type++)
             {
                 int value;
-                Case.cVO.audFeedback.TryGetValue(type, out value);
+                caseEtyDA.cVO.audFeedback.TryGetValue(type, out value);
                 dic[type] = value;
             }
             return dic;
         }
     }
 
-    private StoreInsideCaseEntityData Case
-    {
-        get
-        {
-            StoreFloorEntityData fDA = BaseSingle<MyStoreManager>.GetInstance().floorList.Find(f => f.floorIndex == floorIndex);
-            return fDA.caseList.Find(c => c.caseIndex == caseIndex);
-        }
-    }
-
     public int GetCaseLayer()
     {
-        return caseIndex / 2 + 1;
+        return caseEtyDA.GetCaseLayer();
     }
 
     public int GetCapacity()
