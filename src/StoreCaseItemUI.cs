@@ -45,19 +45,21 @@ public class StoreCaseItemUI : BaseUI
         return !caseEtyDA.IsBuilding;
     }
 
-    //点击空位选择展柜，选中的展柜交给店员布置
     private void OnClickHandle()
     {
-        if (caseEtyDA.HasCase())
-            return;
-        StoreCaseListUI.ShowStoreCaseListUI(this);
-        StoreCaseListUI.OnSelect.AddListener(OnSelectCaseHandle);
+        if (!caseEtyDA.HasCase())
+            PickCase(this);
     }
 
-    private void OnSelectCaseHandle(EventData e)
+    //空位打开展柜列表，选中的展柜交给店员布置在该位置（门前的空位也用）
+    public static void PickCase(BaseUI caseUI)
     {
-        StoreCaseListUI.OnSelect.RemoveAllListener();
-        BaseSingle<UIManager>.GetInstance().HideUI(StoreCaseListUI.UIName);
-        BaseSingle<MyStoreManager>.GetInstance().BuildingCase(this, e.GetParameter<StoreCaseInfoData>("sciDA").id);
+        StoreCaseListUI.ShowStoreCaseListUI(caseUI);
+        StoreCaseListUI.OnSelect.AddListener(delegate (EventData e)
+        {
+            StoreCaseListUI.OnSelect.RemoveAllListener();
+            BaseSingle<UIManager>.GetInstance().HideUI(StoreCaseListUI.UIName);
+            BaseSingle<MyStoreManager>.GetInstance().BuildingCase(caseUI, e.GetParameter<StoreCaseInfoData>("sciDA").id);
+        });
     }
 }

@@ -45,16 +45,7 @@ public class StoreFrontCaseItemUI : BaseUI
     //点击空位选择展柜，选中的展柜交给店员布置
     private void OnClickHandle()
     {
-        if (sfcEtyDA.HasCase())
-            return;
-        StoreCaseListUI.ShowStoreCaseListUI(this);
-        StoreCaseListUI.OnSelect.AddListener(OnSelectCaseHandle);
-    }
-
-    private void OnSelectCaseHandle(EventData e)
-    {
-        StoreCaseListUI.OnSelect.RemoveAllListener();
-        BaseSingle<UIManager>.GetInstance().HideUI(StoreCaseListUI.UIName);
-        BaseSingle<MyStoreManager>.GetInstance().BuildingCase(this, e.GetParameter<StoreCaseInfoData>("sciDA").id);
+        if (!sfcEtyDA.HasCase())
+            StoreCaseItemUI.PickCase(this);
     }
 }
