@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The start: the MonoBehaviour the engine runs. It builds the UI root, loads the config, begins a
-/// new game, enters the street and opens the storefront; every frame it ticks the runners and the
-/// game clock.
+/// new game and enters the street, whose top bar opens the storefront; every frame it ticks the
+/// runners and the game clock.
 /// </summary>
 public class GameMain : MonoBehaviour
 {
@@ -21,7 +21,6 @@ public class GameMain : MonoBehaviour
         BaseSingle<ConfigManager>.GetInstance().LoadConfig();
         BaseSingle<GameManager>.GetInstance().NewGame();
         BaseSingle<SceneController>.GetInstance().EnterScene(StreetSC.SceneName, 1);
-        BaseSingle<UIManager>.GetInstance().ShowUI("StorefrontUI");
     }
 
     void Update()

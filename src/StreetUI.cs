@@ -2,7 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The street's top bar: the scene's name, money, coin and the game day and time.
+/// The street's top bar: the scene's name, money, coin and the game day and time. The storefront
+/// shows and hides with it.
 /// </summary>
 public class StreetUI : BaseUI
 {
@@ -34,6 +35,7 @@ public class StreetUI : BaseUI
     public override void ShowUI()
     {
         base.ShowUI();
+        BaseSingle<UIManager>.GetInstance().ShowUI("StorefrontUI");
         // Removing first means showing twice does not refresh twice.
         BaseSingle<GameManager>.GetInstance().onGameTimeChange.RemoveListener(Refresh);
         BaseSingle<GameManager>.GetInstance().onGameTimeChange.AddListener(Refresh);
@@ -42,6 +44,7 @@ public class StreetUI : BaseUI
     public override void HideUI()
     {
         base.HideUI();
+        BaseSingle<UIManager>.GetInstance().HideUI("StorefrontUI");
         BaseSingle<GameManager>.GetInstance().onGameTimeChange.RemoveListener(Refresh);
     }
 

@@ -41,9 +41,13 @@ public class CityTests
         Assert.Equal(-0.3f, far.GetChild(0).localPosition.x, 2);
         Assert.Equal(-0.8f, near.GetChild(0).localPosition.x, 2);
         Assert.True(city.Find("trainLayer").localPosition.x > -11);
+        Assert.False(TestGame.Shows("NormalLayer/StorefrontUI(Clone)"));
 
+        // 在城市里店照常营业：卡车到了，店员卸货上架
+        EngineHost.Run(40, 0.5f);
         scenes.EnterScene(StreetSC.SceneName, 1);
         Assert.False(city.gameObject.activeSelf);
+        Assert.True(TestGame.Shows("NormalLayer/StorefrontUI(Clone)/streetLayer/StoreClerkEntity(Clone)"));
         float x = near.GetChild(0).localPosition.x;
         EngineHost.Run(1);
         Assert.Equal(x, near.GetChild(0).localPosition.x);

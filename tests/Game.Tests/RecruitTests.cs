@@ -32,17 +32,18 @@ public class RecruitTests
     public void OneCandidateOpensDirectlyAndSkillClicksToggleTheTip()
     {
         TestGame.Boot();
-        RecruitInterviewUI.ShowRecruitInterviewUI(Candidate("小王", 1, 2, 3, 3));
+        RecruitInterviewUI.ShowRecruitInterviewUI(Candidate("小王", 1, 2, 3, 21));
         Assert.True(TestGame.Shows(View));
         Assert.Equal("求职简历(1/1)", Find(View + "/panel/txt_title").text);
         Assert.Equal("应届生", Find(View + "/panel/item/txt_year").text);
         Transform slots = TestGame.Root("UIRoot").Find(View + "/panel/skills/content");
         Assert.True(slots.GetChild(2).gameObject.activeSelf && !slots.GetChild(3).gameObject.activeSelf);
         Assert.False(slots.GetChild(1).GetComponent<Button>().interactable);
+        Assert.Equal("烟瘾", slots.GetChild(0).GetComponentByChild<Text>("txt_name").text);
         Button skill = slots.GetChild(0).GetComponent<Button>();
         skill.onClick.Invoke();
         Assert.True(TestGame.Shows(View + "/ClerkSkillTipsUI(Clone)"));
-        Assert.Equal("不爱说话", Find(View + "/ClerkSkillTipsUI(Clone)/txt_desc").text);
+        Assert.Equal("空闲时常溜出去抽根烟", Find(View + "/ClerkSkillTipsUI(Clone)/txt_desc").text);
         Assert.True(slots.GetChild(0).Find("img_select").gameObject.activeSelf);
         skill.onClick.Invoke();
         Assert.False(TestGame.Shows(View + "/ClerkSkillTipsUI(Clone)"));
