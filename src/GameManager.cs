@@ -87,6 +87,7 @@ public class GameManager
             StoreCaseInfoData ciDA = new StoreCaseInfoData();
             ciDA.id = int.Parse(temp[0]);
             ciDA.storeCount = int.Parse(temp[1]);
+            ciDA.isNew = true;//开局的展柜都是新的
             caseInfoDic.Add(ciDA.id, ciDA);
         }
 

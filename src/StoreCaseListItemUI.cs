@@ -37,6 +37,7 @@ public class StoreCaseListItemUI : BaseUI
         img_select = transfrom.Find("img_select").gameObject;
         ani_new = transfrom.Find("ani_new").gameObject;
         img_lock = transfrom.Find("img_lock").gameObject;
+        img_select.SetActive(false);
         btn.onClick.AddListener(delegate { onClickDispatcher.Dispatcher(); });
     }
 

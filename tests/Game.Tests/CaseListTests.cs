@@ -36,16 +36,27 @@ public class CaseListTests
         Assert.Equal("设备列表", Txt(P + "/panel/txt_title"));
         Assert.Equal(new[] { "<color=#00ff00>木质围栏</color> 1/2", "<color=#ffcc00>明星展柜</color> 0/2" }, Names());
         Assert.False(On(P + "/btn_nextPage"));
-        Assert.True(Items()[0].Find("img_select").gameObject.activeSelf);
+        Assert.Equal(new[] { true, false }, Items().Select(t => t.Find("img_select").gameObject.activeSelf));
+        Assert.True(Items().All(t => t.Find("ani_new").gameObject.activeSelf) && On(P + "/btnCon/btn_type1/ani_new"));
         Assert.True(On(P + "/StoreCaseListTipsUI(Clone)"));
 
         Click(P + "/panel/btn_setting");
         Assert.False(TestGame.Shows(P));
         Assert.True(slot.IsBuilding);
         Assert.Equal(0, Game.GetStoreCaseInfoDic()[1].RemainCount);
+
+        // 门前的空位放得下开局多出的小展台
+        StoreFrontCaseEntityData front = Store.frontCaseList[2];
+        Click(front.itemUI.transfrom);
+        Assert.False(On(P + "/btnCon/btn_type1/ani_new"));
+        Click(P + "/btnCon/btn_type2");
+        Click(Items()[1]);
+        Click(P + "/panel/btn_setting");
+        Assert.True(front.IsBuilding);
         EngineHost.Run(18, 0.5f);
-        Assert.False(slot.IsBuilding);
+        Assert.False(slot.IsBuilding || front.IsBuilding);
         Assert.Equal("case_01", slot.itemUI.transfrom.GetComponentByChild<Image>("img_case").sprite.name);
+        Assert.Equal("case_05", front.itemUI.transfrom.GetComponentByChild<Image>("img_case").sprite.name);
         Click(slot.itemUI.transfrom);
         Assert.False(TestGame.Shows(P));
     }
@@ -85,13 +96,11 @@ public class CaseListTests
     public void PagesOfFiveWithTabBadgesShownUntilSeen()
     {
         TestGame.Boot();
-        for (int i = 0; i < 11; i++)
+        for (int i = 0; i < 10; i++)
             Game.GetStoreCaseInfoDic().Add(100 + i, new StoreCaseInfoData { id = 2, storeCount = 1 });
-        Game.GetStoreCaseInfoDic()[4].isNew = true;
         Open(Store.floorList[0].caseList[2].itemUI);
-        Assert.True(On(P + "/btnCon/btn_type1/ani_new"));
-        Assert.True(Items()[1].Find("ani_new").gameObject.activeSelf);
-        Assert.False(On(P + "/btnCon/btn_type2/ani_new"));
+        Assert.True(On(P + "/btnCon/btn_type2/ani_new"));
+        Assert.False(On(P + "/btnCon/btn_type3/ani_new"));
 
         Click(P + "/btnCon/btn_type2");
         Assert.False(On(P + "/btnCon/btn_type1/ani_new"));
