@@ -3,9 +3,9 @@ using UnityEngine;
 
 /// <summary>
 /// Gives a store's free clerks their work: defend what is under attack, the counter when visitors
-/// queue and nobody is there, repair destroyed boxes, open boxes; a rival store whose attack time
-/// has come sends the clerk against the store with the most sales. It also applies the results of
-/// the attacks on this store.
+/// queue and nobody is there, repair destroyed boxes, open boxes; a store whose attack time has
+/// come, ours too, sends the clerk against the other store with the most sales. It also applies
+/// the results of the attacks on this store.
 /// </summary>
 public class FairExecuteMgr
 {
@@ -58,11 +58,11 @@ public class FairExecuteMgr
         data.CounterClerk = null;
     }
 
-    //对手店进攻销量最高的另一家（同销量取序号小的）：口才高于搬运的去门前抢客，否则破坏一个在卖、没被占的货箱，没有就下次再去
+    //每家店（包括我们）进攻销量最高的另一家（同销量取序号小的）：口才高于搬运的去门前抢客，否则破坏一个在卖、没被占的货箱，没有就下次再去
     private bool Attack(FairClerkEntity clerkEty)
     {
         GameManager gameMgr = BaseSingle<GameManager>.GetInstance();
-        if (data.storeIndex == 0 || gameMgr.GamePassTime < attackTime)
+        if (gameMgr.GamePassTime < attackTime)
             return false;
         FairManager fairMgr = BaseSingle<FairManager>.GetInstance();
         FairStoreEntityData target = null;

@@ -97,6 +97,24 @@ public class FairManager
         return list;
     }
 
+    //街上走来的顾客：按各店热度的比例挑一家，群体随机
+    public void AddStreetVisitor()
+    {
+        int rn = 0;
+        foreach (FairStoreEntityData fsDA in storeList)
+            rn += Mathf.Max(0, fsDA.storeHeat);
+        rn = Random.Range(0, rn);
+        foreach (FairStoreEntityData fsDA in storeList)
+        {
+            rn -= Mathf.Max(0, fsDA.storeHeat);
+            if (rn < 0)
+            {
+                fsDA.readyVisitorList.Add(Random.Range(1, GameConst.VISITOR_TYPE_COUNT + 1));
+                return;
+            }
+        }
+    }
+
     //该店还有库存的道具里，群体需求有该顾客群体的：箱子 - 道具ID
     public Dictionary<FairStoreBoxEntityData, int> CheckFairCrowdBuyProps(int visitorType, FairStoreEntityData fsDA)
     {

@@ -5,9 +5,9 @@ using UnityEngine.UI;
 /// <summary>
 /// The fair: the street where the visitor bus stops, one lane per store (top down in store order;
 /// odd stores mirrored: boxes on the left, counter on the right) and the tips layer. Showing it
-/// starts the fair's visitors and clerks, run every frame until the closing hour, when the stores
-/// are ranked by sales and our result is shown; confirming it adds the rewards and closes the fair.
-/// Store tips (ADD_STORE_TIPS) show for 3 seconds.
+/// starts the fair's visitors (by bus and from the street) and clerks, run every frame until the
+/// closing hour, when the stores are ranked by sales and our result is shown; confirming it adds
+/// the rewards and closes the fair. Store tips (ADD_STORE_TIPS) show for 3 seconds.
 /// </summary>
 public class FairStoreUI : BaseUI
 {
@@ -21,6 +21,7 @@ public class FairStoreUI : BaseUI
     private FairVisitorMgr visitorMgr;
     private FairClerkMgr clerkMgr;
     private GameRunner runner;
+    private int visitorTimeSlot;//上一位街上的顾客来的时段
 
     public FairStoreUI(GameObject _assets) : base(_assets) { }
 
@@ -69,6 +70,8 @@ public class FairStoreUI : BaseUI
         visitorMgr.InitFairData();
         clerkMgr.InitFairData();
         visitorMgr.StartFair();
+        visitorTimeSlot = BaseSingle<GameManager>.GetInstance().GamePassTime / GameConst.STORE_VISITOR_INTERVAL;
+        BaseSingle<GameManager>.GetInstance().onGameTimeChange.AddListener(OnGameTimeChangeHandle);
         runner.Start();
         BaseSingle<EventManager>.GetInstance().AddListener("ADD_STORE_TIPS", OnAddStoreTipsHandle);
     }
@@ -79,6 +82,7 @@ public class FairStoreUI : BaseUI
         {
             runner.Stop();
             visitorMgr.StopFair();
+            BaseSingle<GameManager>.GetInstance().onGameTimeChange.RemoveListener(OnGameTimeChangeHandle);
             RankStores();
             ShowFairResultUI.OnComplete.AddListener(OnResultCompleteHandle);
             ShowFairResultUI.ShowShowFairResultUI(BaseSingle<FairManager>.GetInstance().GetFairStoreData(0));
@@ -86,6 +90,17 @@ public class FairStoreUI : BaseUI
         }
         visitorMgr.Update();
         clerkMgr.Update();
+    }
+
+    //开展时每STORE_VISITOR_INTERVAL游戏秒从街上来一位顾客
+    private void OnGameTimeChangeHandle(EventData e)
+    {
+        int slot = BaseSingle<GameManager>.GetInstance().GamePassTime / GameConst.STORE_VISITOR_INTERVAL;
+        if (slot != visitorTimeSlot)
+        {
+            visitorTimeSlot = slot;
+            BaseSingle<FairManager>.GetInstance().AddStreetVisitor();
+        }
     }
 
     //按销量排名，销量相同名次相同

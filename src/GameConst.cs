@@ -15,7 +15,7 @@ public static class GameConst
     public static readonly float[] STORE_LAYER_POS_Y = { 411, 244, 77, -89, -254, -426 };
     //道具箱的容量
     public const int CASE_BOX_CAPACITY = 10;
-    //营业时每隔多少游戏秒来一位顾客；排队多少秒后不满；参观展柜的秒数；顾客群体数（从1起）
+    //营业时和展会上每隔多少游戏秒来一位顾客；排队多少秒后不满；参观展柜的秒数；顾客群体数（从1起）
     public const int STORE_VISITOR_INTERVAL = 600;
     public const float PAYMENT_FEEDBACK_TIME = 10;
     public const float VISIT_CASE_TIME = 3;
@@ -30,7 +30,7 @@ public static class GameConst
     public const int FAIR_BUS_INTERVAL = 3;
     public const int FAIR_PROPS_COUNT = 20;
     public const int FAIR_HEAT_PER_VISITOR = 5;
-    //对手店每隔多少游戏秒进攻一次（第n家店开展n+1小时后第一次）
+    //每家店每隔多少游戏秒进攻一次（第n家店开展n+1小时后第一次）
     public const int FAIR_ATTACK_INTERVAL = 3600;
 
     //街道遮罩颜色

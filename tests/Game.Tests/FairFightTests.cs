@@ -28,14 +28,32 @@ public class FairFightTests
         Assert.True(done());
     }
 
-    //街角小店一小时后第一个进攻；小王口才不高于搬运就去破坏货箱，速度10打得过我们的店员
+    //我们的店不进攻、街上不来顾客：街角小店两小时后第一个进攻；小王口才不高于搬运就去破坏货箱，速度10打得过我们的店员
     static void OpenFairWithWang(int eloq, int speed)
     {
         TestGame.Boot();
-        Fair.OpenFair();
+        FairTests.OpenFairWithoutWalkIns();
+        typeof(FairExecuteMgr).GetField("attackTime", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Clerk("小林").storeEty.executeMgr, int.MaxValue);
         ClerkData wang = Store(1).clerkList[0];
         wang.eloq = eloq;
         wang.speed = speed;
+    }
+
+    [Fact]
+    public void OurFreeClerkShakesARivalBoxAfterAnHourAndCheersWhenItWins()
+    {
+        TestGame.Boot();
+        List<string> tips = new List<string>();
+        BaseSingle<EventManager>.GetInstance().AddListener("ADD_STORE_TIPS", e => tips.Add(e.GetParameter<string>("tips")));
+        Fair.OpenFair();
+        FairClerkEntity lin = Clerk("小林");
+        StepUntil(() => TestGame.Shows(Tips + "TipsBroke2(Clone)"));
+        Assert.Equal(9, BaseSingle<GameManager>.GetInstance().GetCurrHour());
+        Assert.NotEqual(0, lin.storeIndex);
+        FairStoreBoxEntityData box = Box(lin.storeIndex + ",0");
+        Assert.NotNull(box.itemUI.gameObject.GetComponent<Animator>());
+        StepUntil(() => tips.Contains("<color=#0000ff>捣乱成功，嘿嘿嘿！</color>"));
+        Assert.False(box.IsActivity);
     }
 
     [Fact]

@@ -18,6 +18,13 @@ public class FairTests
         return (FairVisitorMgr)typeof(FairStoreUI).GetField("visitorMgr", f).GetValue(ui);
     }
 
+    //街上不来顾客，只有巴士和测试送来的
+    public static void OpenFairWithoutWalkIns()
+    {
+        Fair.OpenFair();
+        BaseSingle<GameManager>.GetInstance().onGameTimeChange.AddListener(e => Fair.storeList.ForEach(s => s.readyVisitorList.Clear()));
+    }
+
     [Fact]
     public void TheWarningTipCountsDownWithGameTimeUntilTheBusComes()
     {
@@ -37,7 +44,7 @@ public class FairTests
     public void TheBusDropsItsPassengersOneByOneAtTheirStoresAndLeaves()
     {
         TestGame.Boot();
-        Fair.OpenFair();
+        OpenFairWithoutWalkIns();
         EngineHost.Run(60, 0.5f);
         FairVisitorMgr mgr = VisitorMgr();
         FairVisitorBusEntity bus = Assert.Single(mgr.busList);
@@ -85,7 +92,7 @@ public class FairTests
     public void AVisitorBuysQueuesPaysWhenTheCounterClerkIsInPlaceAndLeaves()
     {
         TestGame.Boot();
-        Fair.OpenFair();
+        OpenFairWithoutWalkIns();
         EngineHost.Run(20, 0.5f);
         FairVisitorMgr mgr = VisitorMgr();
         FairStoreEntityData store = Store(0);
@@ -108,6 +115,27 @@ public class FairTests
         Assert.False(store.hasWorkCounter);
         Assert.Null(store.CounterClerk);
         Assert.Empty(mgr.visitorList);
+    }
+
+    [Fact]
+    public void EveryTenGameMinutesAWalkInComesFromTheStreetToAStoreWithHeatAndShopsThere()
+    {
+        TestGame.Boot();
+        Fair.OpenFair();
+        FairVisitorMgr mgr = VisitorMgr();
+        //热度被抢光或抢成负数的店没人来
+        Store(0).storeHeat = Store(3).storeHeat = 0;
+        Store(1).storeHeat = -5;
+        EngineHost.Run(5, 0.5f);
+        Assert.Empty(mgr.visitorList);
+        EngineHost.Run(0.5f, 0.5f);
+        FairVisitorEntity v = Assert.Single(mgr.visitorList);
+        Assert.Equal(new Vector2(-440, -25), v.transform.anchoredPosition);
+        Assert.Equal(2, v.data.storeIndex);
+        //巴士十点前还没到，卖出的都是街上来的
+        EngineHost.Run(40, 0.5f);
+        Assert.True(Store(2).sellCount > 0);
+        Assert.Equal(0, Store(0).sellCount + Store(1).sellCount + Store(3).sellCount);
     }
 
     [Fact]
