@@ -19,7 +19,7 @@ public class FairTests
     }
 
     //街上不来顾客，只有巴士和测试送来的
-    public static void OpenFairWithoutWalkIns()
+    internal static void OpenFairWithoutWalkIns()
     {
         Fair.OpenFair();
         BaseSingle<GameManager>.GetInstance().onGameTimeChange.AddListener(e => Fair.storeList.ForEach(s => s.readyVisitorList.Clear()));
