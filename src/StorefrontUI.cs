@@ -4,8 +4,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The store on the street: the street, store and tips layers, a layer per floor with the cases
-/// and boxes of MyStoreManager, and the front cases. From when it is made it runs the store's managers
-/// every frame, shown or hidden, and opens and closes the store at the fixed hours of the game clock.
+/// and boxes of MyStoreManager, and the front cases. From when it is made, shown or hidden, it runs
+/// the store's managers every frame and opens and closes the store at the fixed hours of the clock.
 /// </summary>
 public class StorefrontUI : BaseUI
 {
