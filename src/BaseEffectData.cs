@@ -10,6 +10,6 @@ public class BaseEffectData
     {
         string[] temp = config.Split(',');
         type = int.Parse(temp[0]);
-        value = float.Parse(temp[1]);
+        value = float.Parse(temp[1], System.Globalization.CultureInfo.InvariantCulture);
     }
 }

@@ -1,8 +1,9 @@
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
-/// Attributes for one profession. Numeric fields use float.Parse, which follows the current
-/// culture's decimal separator.
+/// Attributes for one profession. Numeric fields are read with a dot as the decimal separator,
+/// whatever the culture.
 /// </summary>
 public class ClerkAttribVO : BaseVO
 {
@@ -20,12 +21,12 @@ public class ClerkAttribVO : BaseVO
     {
         this.id = int.Parse(jsonData["id"].ToString());
         this.major = jsonData["major"].ToString();
-        this.eloq = float.Parse(jsonData["eloq"].ToString());
-        this.cashier = float.Parse(jsonData["cashier"].ToString());
-        this.speed =  float.Parse(jsonData["speed"].ToString());
-        this.restock = float.Parse(jsonData["restock"].ToString());
-        this.carry = float.Parse(jsonData["carry"].ToString());
-        this.arrange = float.Parse(jsonData["arrange"].ToString());
+        this.eloq = float.Parse(jsonData["eloq"].ToString(), CultureInfo.InvariantCulture);
+        this.cashier = float.Parse(jsonData["cashier"].ToString(), CultureInfo.InvariantCulture);
+        this.speed =  float.Parse(jsonData["speed"].ToString(), CultureInfo.InvariantCulture);
+        this.restock = float.Parse(jsonData["restock"].ToString(), CultureInfo.InvariantCulture);
+        this.carry = float.Parse(jsonData["carry"].ToString(), CultureInfo.InvariantCulture);
+        this.arrange = float.Parse(jsonData["arrange"].ToString(), CultureInfo.InvariantCulture);
         this.desc = jsonData["desc"].ToString();
     }
 }

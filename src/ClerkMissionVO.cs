@@ -34,10 +34,9 @@ public class ClerkMissionVO : BaseVO
         costCoin = int.Parse(temp[1]);
 
         award = new Dictionary<int, int>();
-        // award holds "attr,value" pairs separated by '|'. A cell with no '|' splits to one piece
-        // and is not parsed, so award stays empty.
+        // award holds "attr,value" pairs separated by '|'; a cell with no pair leaves award empty.
         string[] temp1 = jsonData["award"].ToString().Split('|');
-        if (temp1.Length > 1)
+        if (temp1[0].Contains(","))
         {
             string[] temp2;
             foreach (var item in temp1)

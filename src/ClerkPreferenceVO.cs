@@ -16,9 +16,8 @@ public class ClerkPreferenceVO : BaseVO
         this.desc = jsonData["desc"].ToString();
         this.prefer = int.Parse(jsonData["prefer"].ToString());
         mutex = new List<int>();
-        // mutex is a comma list of preference ids. Every entry must parse as an int, so an empty
-        // cell throws.
-        string[] temp = jsonData["mutex"].ToString().Split(',');
+        // mutex is a comma list of preference ids; an empty cell gives an empty list.
+        string[] temp = jsonData["mutex"].ToString().Split(new char[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries);
         foreach (var item in temp)
         {
             mutex.Add(int.Parse(item));

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 public class CommissionVO : BaseVO
@@ -19,7 +20,7 @@ public class CommissionVO : BaseVO
         // effect is "min,max", and both parts must parse as floats.
         string effVal = jsonData["effect"].ToString();
         string[] effs = effVal.Split(',');
-        this.effMinValue = float.Parse(effs[0]);
-        this.effMaxValue = float.Parse(effs[1]);
+        this.effMinValue = float.Parse(effs[0], CultureInfo.InvariantCulture);
+        this.effMaxValue = float.Parse(effs[1], CultureInfo.InvariantCulture);
     }
 }

@@ -50,6 +50,15 @@ public class FairVisitorBusBehavior : BaseFairVisitorBusBehavior
         fun = null;
     }
 
+    public override void ExitBehavior()
+    {
+        // A bus cleaned up before it arrives takes its countdown and tip with it.
+        BaseSingle<GameManager>.GetInstance().onGameTimeChange.RemoveListener(OnGameTimeChangeHandle);
+        if (txt != null) GameObject.Destroy(tipUI.gameObject);
+        txt = null;
+        base.ExitBehavior();
+    }
+
     private void OnGameTimeChangeHandle(EventData e)
     {
         // Shown minutes are rounded up, e.g. 61 s left shows 2, and 1 s shows 1.

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 
@@ -16,7 +17,7 @@ public class FeedbackVO : BaseVO{
 		this.minRange = int.Parse(range[0]);
 		this.maxRange = int.Parse(range[1]);
 		// Stored as a fraction: 15 becomes 0.15.
-		this.effect = float.Parse(jsonData["effect"].ToString())*0.01f;
+		this.effect = float.Parse(jsonData["effect"].ToString(), CultureInfo.InvariantCulture)*0.01f;
 		this.level = int.Parse(jsonData["level"].ToString());
 	}
 }

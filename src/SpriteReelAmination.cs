@@ -169,7 +169,7 @@ public class SpriteReelAmination
         {
             deltaTime = Time.deltaTime;
         }
-        Vector2 pos;
+        Vector3 pos;
         Transform item;
         // Moving right iterates from the front; a wrapped item goes before the first item and is
         // moved to the front of the list.

@@ -14,6 +14,7 @@ public class StoreCaseListItemUI : BaseUI
     private GameObject img_select;
     private GameObject ani_new;
     private GameObject img_lock;
+    public bool isLock;
 
     public StoreCaseListItemUI(GameObject _assets) : base(_assets) { }
 
@@ -59,6 +60,7 @@ public class StoreCaseListItemUI : BaseUI
     public void SetLock(bool boo)
     {
         img_lock.SetActive(boo);
+        isLock = boo;
         btn.interactable = !boo;
     }
 

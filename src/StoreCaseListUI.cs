@@ -501,9 +501,9 @@ public class StoreCaseListUI : BaseUI
         if (selectItem != null)
         {
             selectItem.SetSelect(true);
-            // Confirm is enabled only for a matching size with stock remaining, even when the item
-            // is not locked.
-            if (currSize == selectItem.sciDA.cVO.size && selectItem.sciDA.RemainCount > 0)
+            // Confirm is enabled only for an unlocked item (matching size, under the floor's
+            // maximum) with stock remaining.
+            if (currSize == selectItem.sciDA.cVO.size && !selectItem.isLock && selectItem.sciDA.RemainCount > 0)
             {
                 btn_setting.interactable = true;
             }

@@ -40,10 +40,10 @@ public class STComeBehavior : BaseStoreTruckBehavior
 	{
 		Vector2 pos = truckEty.transform.anchoredPosition;
 		pos.x += Time.deltaTime * truckEty.moveSpeed;
-		// The truck starts at x = -550 and stops at x = 0. The arrival position is snapped to 0
-		// but never written to the transform, so the truck stays at its last step.
+		// The truck starts at x = -550 and stops at x = 0, where its last step is snapped.
 		if (pos.x >= 0) {
 			pos.x = 0;
+			truckEty.transform.anchoredPosition = pos;
 			truckEty.ShowTalk ("到货了!");
 			// The truck's data is queued for unloading before TRUCK_ARRIVE is sent, so listeners
 			// already find it in arriveTruckList.

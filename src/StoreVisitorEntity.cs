@@ -127,8 +127,8 @@ public class StoreVisitorEntity
 
     public void ShowTalk(string str)
     {
-        // Talk is shown only on the street (6), layer 0 floor, or the floor now on screen;
-        // otherwise it is dropped.
+        // Talk is shown only on the street (layer 6), the store layer (0), or the floor now on
+        // screen; otherwise it is dropped.
         if (!IsShowLayer) return;
 
         talkUI.SetTalkString(str);
@@ -159,7 +159,7 @@ public class StoreVisitorEntity
     {
         get
         {
-            return floorIndex == 0 || floorIndex == 6 || floorIndex == BaseSingle<MyStoreManager>.GetInstance().CurrFloorIndex;
+            return layerIndex == 0 || layerIndex == 6 || floorIndex == BaseSingle<MyStoreManager>.GetInstance().CurrFloorIndex;
         }
     }
 

@@ -86,9 +86,6 @@ public class TrainComeInMovice
         }
         Vector3 pos = Camera.main.transform.localPosition;
         pos.x += Time.deltaTime;
-        // The background is aligned before the 2.3 clamp, so on the last frame it can be slightly
-        // past the camera.
-        sc.AlignmentBgLayer(pos);
         if (pos.x >= 2.3f)
         {
             pos.x = 2.3f;
@@ -97,6 +94,8 @@ public class TrainComeInMovice
             // A 0.5 s hold after the pan, then OnComplete is sent once.
             camWaitTIme = 0.5f;
         }
+        // The background is aligned to the clamped camera position.
+        sc.AlignmentBgLayer(pos);
         Camera.main.transform.localPosition = pos;
     }
 

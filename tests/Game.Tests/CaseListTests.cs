@@ -139,6 +139,7 @@ public class CaseListTests
         Assert.False(Can(P + "/panel/btn_setting"));
         Click(P + "/btnCon/btn_type3");
         Assert.True(Items()[0].Find("img_lock").gameObject.activeSelf);
+        Assert.False(Can(P + "/panel/btn_setting")); // 收银台已到本层上限
         Assert.True(On(P + "/StoreCaseListTipsUI2(Clone)"));
         Assert.False(On(P + "/StoreCaseListTipsUI(Clone)"));
         counter.cVO.maxCount = 2;

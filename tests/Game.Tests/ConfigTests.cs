@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using LitJson;
 using UnityEngine;
 using Xunit;
@@ -17,8 +18,14 @@ public class ConfigTests
     [Fact]
     public void TablesLoadAndRowsReadBackById()
     {
-        ConfigManager config = BaseSingle<ConfigManager>.GetInstance();
-        config.LoadConfig();
+        ConfigManager config = new ConfigManager();
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE"); // 小数点是逗号的设备
+        try { config.LoadConfig(); }
+        finally { CultureInfo.CurrentCulture = culture; }
+        Assert.Equal(0.8f, config.GetClerkAttribVO(1).eloq);
+        Assert.Equal(0.05f, config.GetVOList<CommissionVO>()[0].effMinValue);
+        Assert.Empty(config.GetClerkPreferenceVO(21).mutex);
 
         PropsVO props = config.GetPropsVO(1);
         Assert.NotNull(props);
@@ -82,7 +89,7 @@ public class ConfigTests
     }
 
     [Fact]
-    public void OptionalCellsOfPlanNewsAndConversations()
+    public void OptionalCellsOfPlanNewsMissionsAndConversations()
     {
         string plan = "{\"id\":\"1\",\"name\":\"p\",\"type\":\"1\",\"value\":\"5\",\"time\":\"2\",\"desc\":\"\",\"cost\":\"{0}\",\"condition\":\"{1}\"}";
         PlanVO vo = Parse<PlanVO>(plan.Replace("{0}", "0").Replace("{1}", "3"));
@@ -100,6 +107,10 @@ public class ConfigTests
         Assert.Equal(4, nvo.time2);
         Assert.Equal(new List<string> { "a", "b" }, nvo.contentList);
         Assert.Equal(6, Parse<NewsVO>(news.Replace("{0}", "2,6")).conditionValue);
+
+        string mission = "{\"id\":\"1\",\"title\":\"t\",\"type\":\"1\",\"time\":\"2\",\"icon\":\"i\",\"desc\":\"\",\"condition\":\"1\",\"cost\":\"500|0\",\"ability\":\"\",\"award\":\"{0}\"}";
+        Assert.Equal(new Dictionary<int, int> { { 4, 2 } }, Parse<ClerkMissionVO>(mission.Replace("{0}", "4,2")).award);
+        Assert.Empty(Parse<ClerkMissionVO>(mission.Replace("{0}", "")).award);
 
         ConvContentVO conv = Parse<ConvContentVO>("{\"id\":\"1\",\"content\":\"a|b@c\"}");
         Assert.Equal(new List<List<string>> { new List<string> { "a", "b" }, new List<string> { "c" } }, conv.contentList);

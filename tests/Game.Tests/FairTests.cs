@@ -67,6 +67,21 @@ public class FairTests
     }
 
     [Fact]
+    public void ABusStillOnItsWayAtClosingLeavesWithTheFair()
+    {
+        TestGame.Boot();
+        EngineHost.Run(240, 1);
+        Fair.OpenFair();
+        EngineHost.Run(29, 1);
+        EngineHost.Step(230 / 120f); // 17:01:50发车，18:01:50到
+        EngineHost.Run(29, 1);
+        EngineHost.Run(1, 0.5f);
+        TestGame.Root("UIRoot").Find("PopLayer/ShowFairResultUI(Clone)/panel/btn_confirm").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        EngineHost.Run(2, 1);
+        Assert.Equal(0, TestGame.Root("UIRoot").Find(UI + "tipsLayer").childCount);
+    }
+
+    [Fact]
     public void ClerksOpenTheBoxesOfTheirPropsBehindAProgressBar()
     {
         TestGame.Boot();
