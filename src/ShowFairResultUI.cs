@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using SImage = UnityEngine.UI.Image;
-using SText = UnityEngine.UI.Text;
 
 /// <summary>
 /// Results popup for a sales fair: shows rank medal, up to two clerks, sales text and the three
@@ -25,12 +23,12 @@ public class ShowFairResultUI : BaseUI
     private Button  btn_confirm;
     private ClerkImageUI clerk1;
     private ClerkImageUI clerk2;
-    private SImage icon_rank;
-    private SText txt_rank;
-    private SText txt_content;
-    private SText txt_fame;
-    private SText txt_cash;
-    private SText txt_coin;
+    private Image icon_rank;
+    private Text txt_rank;
+    private Text txt_content;
+    private Text txt_fame;
+    private Text txt_cash;
+    private Text txt_coin;
 
     public ShowFairResultUI(GameObject _assets) : base(_assets) { }
 
@@ -64,14 +62,14 @@ public class ShowFairResultUI : BaseUI
         btn_confirm = UIUtility.GetComponentByChild<Button>(container, "btn_confirm");
         RectTransform pnl_content = UIUtility.GetComponentByChild<RectTransform>(container, "pnl_content");
 
-        txt_content = UIUtility.GetComponentByChild<SText>(pnl_content, "txt_content");
+        txt_content = UIUtility.GetComponentByChild<Text>(pnl_content, "txt_content");
         RectTransform rectTransform = UIUtility.GetComponentByChild<RectTransform>(pnl_content, "reward");
         RectTransform rewardItem = UIUtility.GetComponentByChild<RectTransform>(rectTransform, "fame");
-        txt_fame = UIUtility.GetComponentByChild<SText>(rewardItem, "txt_fame");
+        txt_fame = UIUtility.GetComponentByChild<Text>(rewardItem, "txt_fame");
         rewardItem = UIUtility.GetComponentByChild<RectTransform>(rectTransform, "cash");
-        txt_cash = UIUtility.GetComponentByChild<SText>(rewardItem, "txt_cash");
+        txt_cash = UIUtility.GetComponentByChild<Text>(rewardItem, "txt_cash");
         rewardItem = UIUtility.GetComponentByChild<RectTransform>(rectTransform, "coin");
-        txt_coin = UIUtility.GetComponentByChild<SText>(rewardItem, "txt_coin");
+        txt_coin = UIUtility.GetComponentByChild<Text>(rewardItem, "txt_coin");
 
         RectTransform img_bg = UIUtility.GetComponentByChild<RectTransform>(container, "img_bg");
 
@@ -79,8 +77,8 @@ public class ShowFairResultUI : BaseUI
         clerk2 = new ClerkImageUI(img_bg.Find("ClerkImageUI2").gameObject);
 
         RectTransform medal = UIUtility.GetComponentByChild<RectTransform>(img_bg, "MedalItemUI");
-        icon_rank = UIUtility.GetComponentByChild<SImage>(medal, "icon_rank");
-        txt_rank = UIUtility.GetComponentByChild<SText>(medal, "txt_rank");
+        icon_rank = UIUtility.GetComponentByChild<Image>(medal, "icon_rank");
+        txt_rank = UIUtility.GetComponentByChild<Text>(medal, "txt_rank");
 
         // Instance is set last, so the static Show method can only render once every field lookup
         // above has run.

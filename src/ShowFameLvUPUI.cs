@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using SText = UnityEngine.UI.Text;
 
 /// <summary>
 /// Fame level-up popup: shows the new level and that level's per-floor popularity bonus.
@@ -22,8 +21,8 @@ public class ShowFameLvUPUI : BaseUI
     public const string UIName = "ShowFameLvUPUI";
 
     private Button btn_confirm;
-    private SText txt_lv;
-    private SText txt_content2;
+    private Text txt_lv;
+    private Text txt_content2;
 
     public ShowFameLvUPUI(GameObject _assets) : base(_assets) { }
 
@@ -59,8 +58,8 @@ public class ShowFameLvUPUI : BaseUI
         btn_confirm = UIUtility.GetComponentByChild<Button>(container, "btn_confirm");
         RectTransform pnl_content = UIUtility.GetComponentByChild<RectTransform>(container, "pnl_content");
         pnl_content = UIUtility.GetComponentByChild<RectTransform>(pnl_content, "ani_mask");
-        txt_lv = UIUtility.GetComponentByChild<SText>(pnl_content, "txt_lv");
-        txt_content2 = UIUtility.GetComponentByChild<SText>(pnl_content, "txt_content2");
+        txt_lv = UIUtility.GetComponentByChild<Text>(pnl_content, "txt_lv");
+        txt_content2 = UIUtility.GetComponentByChild<Text>(pnl_content, "txt_content2");
 
         Instance = this;
     }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using SText = UnityEngine.UI.Text;
 
 /// <summary>
 /// Guide tip popup on the black-screen layer, showing a picture and a text from a GuideVO.
@@ -22,7 +21,7 @@ public class ShowGuideTipsUI : BaseUI
     public const string UIName = "ShowGuideTipsUI";
 
     private Button btn_confirm;
-    private SText txt_desc;
+    private Text txt_desc;
     private Image img_assets;
 
     public ShowGuideTipsUI(GameObject _assets) : base(_assets) { }
@@ -58,7 +57,7 @@ public class ShowGuideTipsUI : BaseUI
         RectTransform pnl_content = UIUtility.GetComponentByChild<RectTransform>(container, "pnl_content");
         img_assets = UIUtility.GetComponentByChild<Image>(pnl_content, "img_assets");
         pnl_content = UIUtility.GetComponentByChild<RectTransform>(pnl_content, "desc");
-        txt_desc = UIUtility.GetComponentByChild<SText>(pnl_content, "txt_desc");
+        txt_desc = UIUtility.GetComponentByChild<Text>(pnl_content, "txt_desc");
 
         Instance = this;
     }

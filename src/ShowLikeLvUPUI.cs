@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using SText = UnityEngine.UI.Text;
 
 /// <summary>
 /// Popularity level-up popup, framed by two conversations: one before it is shown and one after
@@ -23,8 +22,8 @@ public class ShowLikeLvUPUI : BaseUI
     public const string UIName = "ShowLikeLvUPUI";
 
     private Button btn_confirm;
-    private SText txt_lv;
-    private SText txt_content;
+    private Text txt_lv;
+    private Text txt_content;
 
     public ShowLikeLvUPUI(GameObject _assets) : base(_assets) { }
 
@@ -70,8 +69,8 @@ public class ShowLikeLvUPUI : BaseUI
         btn_confirm = UIUtility.GetComponentByChild<Button>(container, "btn_confirm");
         RectTransform pnl_content = UIUtility.GetComponentByChild<RectTransform>(container, "pnl_content");
         pnl_content = UIUtility.GetComponentByChild<RectTransform>(pnl_content, "ani_mask");
-        txt_lv = UIUtility.GetComponentByChild<SText>(pnl_content, "txt_lv");
-        txt_content = UIUtility.GetComponentByChild<SText>(pnl_content, "txt_content");
+        txt_lv = UIUtility.GetComponentByChild<Text>(pnl_content, "txt_lv");
+        txt_content = UIUtility.GetComponentByChild<Text>(pnl_content, "txt_content");
 
         Instance = this;
     }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using SText = UnityEngine.UI.Text;
 
 /// <summary>
 /// Popup for a clerk's finished mission: shows the clerk and the mission title from config.
@@ -22,8 +21,8 @@ public class ShowMissionDoneUI : BaseUI
     public const string UIName = "ShowMissionDoneUI";
 
     private Button btn_confirm;
-    private SText txt_quest;
-    private SText txt_effect;
+    private Text txt_quest;
+    private Text txt_effect;
     private ClerkImageUI clerkUI;
 
     private TalkUI talkUI;
@@ -60,9 +59,9 @@ public class ShowMissionDoneUI : BaseUI
         btn_confirm = UIUtility.GetComponentByChild<Button>(container, "btn_confirm");
         RectTransform pnl_content = UIUtility.GetComponentByChild<RectTransform>(container, "pnl_content");
         RectTransform questItem = UIUtility.GetComponentByChild<RectTransform>(pnl_content, "quest");
-        txt_quest = UIUtility.GetComponentByChild<SText>(questItem, "txt_quest");
+        txt_quest = UIUtility.GetComponentByChild<Text>(questItem, "txt_quest");
         questItem = UIUtility.GetComponentByChild<RectTransform>(pnl_content, "effect");
-        txt_effect = UIUtility.GetComponentByChild<SText>(questItem, "txt_effect");
+        txt_effect = UIUtility.GetComponentByChild<Text>(questItem, "txt_effect");
 
         questItem = UIUtility.GetComponentByChild<RectTransform>(pnl_content, "item");
         clerkUI = new ClerkImageUI(questItem.Find("ClerkImageUI").gameObject);

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using SText = UnityEngine.UI.Text;
 
 /// <summary>
 /// Popup for a clerk returning changed from a mission, with a background picked by the mission's
@@ -26,8 +25,8 @@ public class ShowMissionSuccessUI : BaseUI
     private ClerkImageUI clerkUI;
 
     private TalkUI talkUI;
-    private SText txt_content1;
-    private SText txt_content2;
+    private Text txt_content1;
+    private Text txt_content2;
 
     private Image img_bg;
 
@@ -73,8 +72,8 @@ public class ShowMissionSuccessUI : BaseUI
 
         RectTransform pnl_content = UIUtility.GetComponentByChild<RectTransform>(container, "pnl_content");
         pnl_content = UIUtility.GetComponentByChild<RectTransform>(pnl_content, "ani_mask");
-        txt_content1 = UIUtility.GetComponentByChild<SText>(pnl_content, "txt_content1");
-        txt_content2 = UIUtility.GetComponentByChild<SText>(pnl_content, "txt_content2");
+        txt_content1 = UIUtility.GetComponentByChild<Text>(pnl_content, "txt_content1");
+        txt_content2 = UIUtility.GetComponentByChild<Text>(pnl_content, "txt_content2");
 
 
         Instance = this;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using SText = UnityEngine.UI.Text;
 
 /// <summary>
 /// New-floor celebration on the black-screen layer. It spawns bloom effects on a timer until the
