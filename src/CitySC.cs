@@ -34,11 +34,11 @@ public class CitySC : BaseScene
     }
 
     //滚动条的图按所在层命名，铺设前先给上
-    SpriteReelAmination NewReel(Transform layer, float speed, float grap)
+    SpriteReelAmination NewReel(Transform layer, float speed, float gap)
     {
         Transform strip = layer.Find("strip");
         strip.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Image/City/" + layer.name);
-        return new SpriteReelAmination(strip, speed, grap);
+        return new SpriteReelAmination(strip, speed, gap);
     }
 
     public override void EnterScene()

@@ -217,7 +217,7 @@ public class FCDestructionBoxBehavior : BaseFairClerkBehavior
 		if(fsbDA == destroyBox){
 			defClerk = e.GetParameter<FairClerkEntity>("defClerk");
 			// 改变方法委托
-			fun = Buttle;
+			fun = Battle;
 			
 			// 清理UI组件
 			Object.Destroy(tipUI.gameObject);
@@ -251,7 +251,7 @@ public class FCDestructionBoxBehavior : BaseFairClerkBehavior
 	}
 
 	// 战斗处理
-	private void Buttle(){
+	private void Battle(){
 		// 开始战斗
 		processTime -= Time.deltaTime;
 		if(processTime <= 0)
@@ -264,8 +264,8 @@ public class FCDestructionBoxBehavior : BaseFairClerkBehavior
 
 			// FairBattle returns the winner's data object, so a reference comparison with the
 			// attacker's data decides the result.
-			object winer = FairFormulaUtility.FairBattle(clerkEty.data,defClerk.data);
-			if(winer == (object)clerkEty.data){
+			object winner = FairFormulaUtility.FairBattle(clerkEty.data,defClerk.data);
+			if(winner == (object)clerkEty.data){
 				// 攻击方赢了、、、
 				tipUI.Find("win_right").gameObject.SetActive(true);
 

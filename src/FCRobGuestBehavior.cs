@@ -187,7 +187,7 @@ public class FCRobGuestBehavior : BaseFairClerkBehavior
 		if(fsbDA == robGuestStore){
 			defClerk = e.GetParameter<FairClerkEntity>("defClerk");
 			// 改变方法委托
-			fun = Buttle;
+			fun = Battle;
 			
 			// 清理UI组件
 			Object.Destroy(tipUI.gameObject);
@@ -213,7 +213,7 @@ public class FCRobGuestBehavior : BaseFairClerkBehavior
 	}
 	
 	// 战斗处理
-	private void Buttle(){
+	private void Battle(){
 		// 开始战斗
 		processTime -= Time.deltaTime;
 		if(processTime <= 0)
@@ -224,8 +224,8 @@ public class FCRobGuestBehavior : BaseFairClerkBehavior
 			ed.SetParameter("fsDA",robGuestStore);
 			
 			
-			object winer = FairFormulaUtility.FairBattle(clerkEty.data,defClerk.data);
-			if(winer == (object)clerkEty.data){
+			object winner = FairFormulaUtility.FairBattle(clerkEty.data,defClerk.data);
+			if(winner == (object)clerkEty.data){
 				// 攻击方赢了、、、
 				tipUI.Find("win_right").gameObject.SetActive(true);
 				

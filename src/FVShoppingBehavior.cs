@@ -26,9 +26,9 @@ public class FVShoppingBehavior : BaseFairVisitorBehavior
         this.type = FairVisitorBehaviorType.shopping;
     }
 
-    public override void EnterBehavior(FairVisitorEntity _visiorEty)
+    public override void EnterBehavior(FairVisitorEntity _visitorEty)
     {
-        base.EnterBehavior(_visiorEty);
+        base.EnterBehavior(_visitorEty);
         fun = new System.Action(Shopping);
     }
 
@@ -149,7 +149,7 @@ public class FVShoppingBehavior : BaseFairVisitorBehavior
     /// </summary>
     private IEnumerator FlyTips(Dictionary<string, int> tips)
     {
-        Transform parnet = visitorEty.assets.transfrom.parent;
+        Transform parent = visitorEty.assets.transfrom.parent;
         Vector2 pos = visitorEty.assets.transfrom.anchoredPosition;
         pos.y += 100;
         foreach (var item in tips.Keys)
@@ -169,7 +169,7 @@ public class FVShoppingBehavior : BaseFairVisitorBehavior
             {
                 tip = StoreEntityTipsUI.GetNewPropsTipEntity(item, tips[item]);
             }
-            tip.SetParent(parnet);
+            tip.SetParent(parent);
             tip.anchoredPosition = pos;
             tip.localScale = Vector3.one;
             tip.SetParent(visitorEty.mgr.storeUI.tipsLayer, true);

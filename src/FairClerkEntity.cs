@@ -47,16 +47,16 @@ public class FairClerkEntity
     public void ChangeLayer(int _storeIndex, int _layerIndex)
     {
         FairStoreLaneUI lane = BaseSingle<FairManager>.GetInstance().GetFairStoreData(_storeIndex).assets;
-        int crood = _storeIndex % 2 == 1 ? 1 : -1;
+        int side = _storeIndex % 2 == 1 ? 1 : -1;
         if (_layerIndex == 0)
         {
             assets.SetParent(lane.visitorShelflayer, false);
-            assets.anchoredPosition = new Vector2(-440 * crood, storeEty.mgr.storeUI.visitorShelfPosYDic[_storeIndex]);
+            assets.anchoredPosition = new Vector2(-440 * side, storeEty.mgr.storeUI.visitorShelfPosYDic[_storeIndex]);
         }
         else
         {
             assets.SetParent(_layerIndex == 1 ? lane.counterlayer : lane.visitorFrontlayer, false);
-            assets.anchoredPosition = new Vector2(440 * crood, 0);
+            assets.anchoredPosition = new Vector2(440 * side, 0);
         }
         storeIndex = _storeIndex;
         layerIndex = _layerIndex;

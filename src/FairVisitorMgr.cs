@@ -196,22 +196,22 @@ public class FairVisitorMgr
         FairStoreLaneUI fStoreAS = fStoreDA.assets;
         Vector2 pos = visitorEty.transform.anchoredPosition;
         pos.y = 0;
-        int crood = -1;
-        // Odd stores lie on the right, so x positions are mirrored by crood.
+        int side = -1;
+        // Odd stores lie on the right, so x positions are mirrored by side.
         if (storeIndex % 2 == 1)//单数在右占道
         {
-            crood = 1;
+            side = 1;
         }
         if (layerIndex == 0)
         {
             visitorEty.SetParent(fStoreAS.visitorShelflayer);
             pos.y = storeUI.visitorShelfPosYDic[storeIndex];
-            pos.x = -440 * crood;
+            pos.x = -440 * side;
         }
         else if (layerIndex == 1)
         {
             visitorEty.SetParent(fStoreAS.counterlayer);
-            pos.x = 440 * crood;
+            pos.x = 440 * side;
         }
         else
         {

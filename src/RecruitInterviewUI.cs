@@ -319,7 +319,7 @@ public class RecruitInterviewUI : BaseUI
 
 		btn_prePage	.onClick.AddListener( OnBtnPrePageClickHandle);
 
-		btn_sign	.onClick.AddListener( OnBtnSignClickHnalde);
+		btn_sign	.onClick.AddListener( OnBtnSignClickHandle);
 
 	}
 	protected override void RemoveListener()
@@ -331,7 +331,7 @@ public class RecruitInterviewUI : BaseUI
 
 		btn_prePage	.onClick.RemoveListener( OnBtnPrePageClickHandle);
 
-		btn_sign	.onClick.RemoveListener( OnBtnSignClickHnalde);
+		btn_sign	.onClick.RemoveListener( OnBtnSignClickHandle);
 	}
 
 	private void OnBtnBackClickHandle()
@@ -348,7 +348,7 @@ public class RecruitInterviewUI : BaseUI
 		SetCurrPage( currPage - 1);
 	}
 
-	private void OnBtnSignClickHnalde()
+	private void OnBtnSignClickHandle()
 	{
 		// The slot check is repeated here because slots may have filled since the page was drawn.
 		// Coin is not checked again, so the button's interactable state is the only coin gate.

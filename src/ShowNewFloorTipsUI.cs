@@ -89,15 +89,15 @@ public class ShowNewFloorTipsUI : BaseUI
     protected override void AddListener()
     {
         RemoveListener();
-        btn.onClick.AddListener(OnBtnClickHnadle);
+        btn.onClick.AddListener(OnBtnClickHandle);
     }
 
     protected override void RemoveListener()
     {
-        btn.onClick.RemoveListener(OnBtnClickHnadle);
+        btn.onClick.RemoveListener(OnBtnClickHandle);
     }
 
-    private void OnBtnClickHnadle()
+    private void OnBtnClickHandle()
     {
         BaseSingle<UIManager>.GetInstance().HideUI(UIName);
     }

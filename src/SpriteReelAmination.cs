@@ -29,7 +29,7 @@ public class SpriteReelAmination
     /// <summary>
     /// 间隔
     /// </summary>
-    private float grap;
+    private float gap;
     /// <summary>
     /// 移动速度
     /// </summary>
@@ -41,10 +41,10 @@ public class SpriteReelAmination
     /// </summary>
     private bool unscaledTime;
 
-    public SpriteReelAmination(Transform assets, float _moveSpeed, float _grap, bool _unscaledTime = false)
+    public SpriteReelAmination(Transform assets, float _moveSpeed, float _gap, bool _unscaledTime = false)
     {
         moveSpeed = _moveSpeed;
-        grap = _grap;
+        gap = _gap;
         unscaledTime = _unscaledTime;
 
         SpriteRenderer render = assets.GetComponent<SpriteRenderer>();
@@ -71,7 +71,7 @@ public class SpriteReelAmination
             {
                 break;
             }
-            posX += grap;
+            posX += gap;
         }
         itemCount = itemList.Count;
         runner = new GameRunner(OnRunnerHandle, 0f, 0f);
@@ -147,7 +147,7 @@ public class SpriteReelAmination
                 {
                     // A recycled item goes after the last item plus the gap, and is moved to the
                     // end of the list to keep left-to-right order.
-                    pos.x = itemList[itemCount - 1].position.x + itemWidth + grap;
+                    pos.x = itemList[itemCount - 1].position.x + itemWidth + gap;
                     itemList.Remove(item); itemList.Add(item);
                 }
             }
@@ -186,7 +186,7 @@ public class SpriteReelAmination
                 }
                 else
                 {
-                    pos.x = itemList[0].position.x - itemWidth - grap;
+                    pos.x = itemList[0].position.x - itemWidth - gap;
                     itemList.Remove(item); itemList.Insert(0, item);
                 }
             }

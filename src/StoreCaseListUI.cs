@@ -60,13 +60,13 @@ public class StoreCaseListUI : BaseUI
                 BaseSingle<UIManager>.GetInstance().ShowUI(UIName, BaseSingle<UIManager>.GetInstance().PopLayer);
                 // Instance is only set in InitUI, so this relies on ShowUI having created and
                 // initialized the panel first.
-                Instance.RanderPanel(caseUI, type);
+                Instance.RenderPanel(caseUI, type);
             });
         }
         else
         {
             BaseSingle<UIManager>.GetInstance().ShowUI(UIName, BaseSingle<UIManager>.GetInstance().PopLayer);
-            Instance.RanderPanel(caseUI, type);
+            Instance.RenderPanel(caseUI, type);
         }
     }
 
@@ -272,7 +272,7 @@ public class StoreCaseListUI : BaseUI
     }
 
     //渲染界面
-    public void RanderPanel(BaseUI caseUI,int type)
+    public void RenderPanel(BaseUI caseUI,int type)
     {
         // Size "n" is the default; front cabinets use "s" and floor -1. Any other caller keeps the
         // previous floor value.

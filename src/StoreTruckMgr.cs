@@ -111,19 +111,19 @@ public class StoreTruckMgr
 	public void OpenStore ()
 	{
 		GameManager gameMgr = BaseSingle<GameManager>.GetInstance ();
-		MyStoreManager myStroeMgr = BaseSingle<MyStoreManager>.GetInstance ();
+		MyStoreManager myStoreMgr = BaseSingle<MyStoreManager>.GetInstance ();
 		// The order list is rebuilt on every opening, so nothing carries over from a previous day.
-		myStroeMgr.needPlaceAnOrderProps.Clear ();
+		myStoreMgr.needPlaceAnOrderProps.Clear ();
 		Dictionary<int, StorePropsInfoData> dic = gameMgr.GetStorePropsInfoDic ();
 		// 获得停供供应商数据的ID。
 		int stopSupplierID = BaseSingle<NewsManager>.GetInstance ().Get停供供应商 ();
 		foreach (StorePropsInfoData p in dic.Values) {
 			// 过滤未签约商品，购买数量为0，并且为停供商品，的数据。
 			if (p.isSign && p.PurchaseCount > 0 && p.pVO.supplierID != stopSupplierID) {
-				myStroeMgr.needPlaceAnOrderProps.Add (p);
+				myStoreMgr.needPlaceAnOrderProps.Add (p);
 			}
 		}
-		if (myStroeMgr.needPlaceAnOrderProps.Count > 0) {
+		if (myStoreMgr.needPlaceAnOrderProps.Count > 0) {
 			CreateNewTruck ();
 		}
 	}

@@ -236,7 +236,7 @@ public class BaseStoreVisitorBehavior
 	protected IEnumerator FlyTips (Dictionary<string, int> tips)
 	{
 		if (visitorEty.IsShowLayer) {
-			Transform parnet = visitorEty.assets.transfrom.parent;
+			Transform parent = visitorEty.assets.transfrom.parent;
 			Vector2 pos = visitorEty.assets.transfrom.anchoredPosition;
 			pos.y += 100;
 			// Keys are copied because the loop changes tips. Item keys stay at the head and show
@@ -266,7 +266,7 @@ public class BaseStoreVisitorBehavior
 						kList.RemoveAt (0);
 					}
 				}
-				tip.SetParent (parnet);
+				tip.SetParent (parent);
 				tip.anchoredPosition = pos;
 				tip.localScale = Vector3.one;
 				Object.Destroy (tip.gameObject, desTime);

@@ -41,12 +41,12 @@ public class StoreVisitorMgr
     //开始商店（游戏时开始）
     public void StartStore()
     {
-        BaseSingle<EventManager>.GetInstance().AddListener("RESET_PAYMENT_VISITOR_POS", OnResetPaymentVisitorPosHnadle);
+        BaseSingle<EventManager>.GetInstance().AddListener("RESET_PAYMENT_VISITOR_POS", OnResetPaymentVisitorPosHandle);
     }
     //停止商店（回到主界面时暂停商店流程）
     public void StopStore()
     {
-        BaseSingle<EventManager>.GetInstance().RemoveListener("RESET_PAYMENT_VISITOR_POS", OnResetPaymentVisitorPosHnadle);
+        BaseSingle<EventManager>.GetInstance().RemoveListener("RESET_PAYMENT_VISITOR_POS", OnResetPaymentVisitorPosHandle);
     }
     //开启商店（开始营业一天）
     public void OpenStore()
@@ -81,7 +81,7 @@ public class StoreVisitorMgr
         }
     }
 
-    private void OnResetPaymentVisitorPosHnadle(EventData e)
+    private void OnResetPaymentVisitorPosHandle(EventData e)
     {
         updateFun -= ResetWaitPaymentVisitorPos;
         // Remove then add means many reset events in one frame trigger only one reset pass.

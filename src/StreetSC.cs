@@ -74,7 +74,7 @@ public class StreetSC : BaseScene
         BlackUI.FadeOut(0.25f);
         // The listener removes all fade-complete listeners, including itself, so it runs only once
         // per entry.
-        BlackUI.OnFadeComplete.AddListener(delegate (EventData eda3)
+        BlackUI.OnFadeComplete.AddListener(delegate (EventData e)
         {
             BlackUI.OnFadeComplete.RemoveAllListener();
             BaseSingle<UIManager>.GetInstance().HideUI("BlackUI");

@@ -17,7 +17,7 @@ public class TrainComeInMovice
     private CitySC sc;
     private GameRunner runner;
     private System.Action fun;
-    private float camWaitTIme;
+    private float camWaitTime;
 
     public TrainComeInMovice(CitySC _sc)
     {
@@ -33,7 +33,7 @@ public class TrainComeInMovice
         pos.x = -11;
         sc.trainLayer.localPosition = pos;
         fun += TrainComeInFun;
-        camWaitTIme = 1.5f;
+        camWaitTime = 1.5f;
         pos = Camera.main.transform.localPosition;
         pos.x = -2.3f; pos.y = -1.3f;
         Camera.main.transform.localPosition = pos;
@@ -79,9 +79,9 @@ public class TrainComeInMovice
     private void CameraMoveFun()
     {
         // Camera holds for 1.5 s while the train arrives, then pans right at 1 unit/s until x=2.3.
-        if (camWaitTIme >= 0)
+        if (camWaitTime >= 0)
         {
-            camWaitTIme -= Time.deltaTime;
+            camWaitTime -= Time.deltaTime;
             return;
         }
         Vector3 pos = Camera.main.transform.localPosition;
@@ -92,7 +92,7 @@ public class TrainComeInMovice
             fun -= CameraMoveFun;
             fun += WaitFun;
             // A 0.5 s hold after the pan, then OnComplete is sent once.
-            camWaitTIme = 0.5f;
+            camWaitTime = 0.5f;
         }
         // The background is aligned to the clamped camera position.
         sc.AlignmentBgLayer(pos);
@@ -104,9 +104,9 @@ public class TrainComeInMovice
     /// </summary>
     private void WaitFun()
     {
-        if (camWaitTIme >= 0)
+        if (camWaitTime >= 0)
         {
-            camWaitTIme -= Time.deltaTime;
+            camWaitTime -= Time.deltaTime;
             return;
         }
         fun -= WaitFun;
