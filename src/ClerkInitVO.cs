@@ -47,16 +47,16 @@ public class ClerkInitVO : BaseVO
     //获取随机的等级
     public int GetRandomLevel()
     {
-        int result = 0;
+        int weight = 0;
         int rn = Random.Range(0, maxLevelValue);
         foreach (var key in levelDic.Keys)
         {
-            result = levelDic[key];
-            if (rn < result)
+            weight = levelDic[key];
+            if (rn < weight)
             {
                 return key;
             }else{
-                rn -= result;
+                rn -= weight;
             }
         }
         return 0;
@@ -65,16 +65,16 @@ public class ClerkInitVO : BaseVO
     //获取随机的学历等级
     public int GetRandomEdu()
     {
-        int result = 0;
+        int weight = 0;
         int rn = Random.Range(0, maxEduValue);
         foreach (var key in eduDic.Keys)
         {
-            result = eduDic[key];
-            if (rn < result)
+            weight = eduDic[key];
+            if (rn < weight)
             {
                 return key;
             }else{
-                rn -= result;
+                rn -= weight;
             }
         }
         return 0;

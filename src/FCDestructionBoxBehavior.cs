@@ -42,7 +42,7 @@ public class FCDestructionBoxBehavior : BaseFairClerkBehavior
 			
 			// isDestroy marks the box as claimed by this clerk; ExitBehavior clears it again, so
 			// the claim lasts only while this behaviour is active.
-			if(!(destroyBox.isDestroy) && destroyBox.isInComplete){
+			if(!(destroyBox.isDestroy) && destroyBox.isIntact){
 
 				// 表明被该店员破坏了
 				destroyBox.isDestroy = true;
@@ -79,7 +79,7 @@ public class FCDestructionBoxBehavior : BaseFairClerkBehavior
 		{
 			// The shake animator rotates img_case, so the angle is reset here while the box is
 			// still whole; a destroyed box keeps its current angle.
-			if(destroyBox.isInComplete){
+			if(destroyBox.isIntact){
 				// 货箱如果没有破坏 关闭摇晃动画
 				destroyBox.itemUI.img_case.transform.localEulerAngles = Vector3.zero;
 			}

@@ -182,9 +182,9 @@ public class FCRobGuestBehavior : BaseFairClerkBehavior
 	// 反击
 	private void OnCounterattackStoreHandle(EventData e){
 		
-		FairStoreEntityData fsbDA = e.GetParameter<FairStoreEntityData>("fsDA");
+		FairStoreEntityData fsDA = e.GetParameter<FairStoreEntityData>("fsDA");
 		
-		if(fsbDA == robGuestStore){
+		if(fsDA == robGuestStore){
 			defClerk = e.GetParameter<FairClerkEntity>("defClerk");
 			// 改变方法委托
 			fun = Battle;

@@ -115,7 +115,7 @@ public class FairExecuteMgr
         waitToDefenseList.Remove(target);
         if (fsbDA != null && e.GetParameter<ResultType>("res") == ResultType.Fail)
         {
-            fsbDA.isInComplete = false;
+            fsbDA.isIntact = false;
             fsbDA.itemUI.img_case.sprite = Resources.Load<Sprite>("Image/Fair/case_broken");
             data.waitToFixBoxList.Add(fsbDA);
         }
@@ -125,6 +125,6 @@ public class FairExecuteMgr
     {
         FairStoreBoxEntityData fsbDA = e.GetParameter<FairStoreBoxEntityData>("fsbDA");
         if (fsbDA.storeIndex == data.storeIndex)
-            fsbDA.isInComplete = true;
+            fsbDA.isIntact = true;
     }
 }

@@ -6,7 +6,7 @@ public class FairStoreBoxEntityData : BaseVO
     public int propsID;
     public bool isDestroy;//正被对手破坏
     public bool isFix;//正在修
-    public bool isInComplete = true;//完好，被破坏后为false，修好再为true
+    public bool isIntact = true;//完好，被破坏后为false，修好再为true
     public FairStoreBoxItemUI itemUI;
 
     public bool IsInBox { get; set; } = true;
@@ -14,7 +14,7 @@ public class FairStoreBoxEntityData : BaseVO
     //已开箱、完好且不在修，可以买
     public bool IsActivity
     {
-        get { return !IsInBox && isInComplete && !isFix; }
+        get { return !IsInBox && isIntact && !isFix; }
     }
 
     //热度：道具的热度

@@ -10,8 +10,8 @@ public class NewsVO : BaseVO
 
     public string beginTips;//新闻开始时的心声
     public string endTips;//新闻结束时的心声
-    public int time1;//重播间隔
-    public int time2;//效果持续时间
+    public int replayInterval;//重播间隔
+    public int effectDuration;//效果持续时间
     public int weight;//优先级
 
     public int conditionType;//条件类型
@@ -36,10 +36,10 @@ public class NewsVO : BaseVO
             this.contentList.Add(item);
         }
 
-        // time is "replay,duration", read into time1 and time2.
+        // time is "replay,duration", read into replayInterval and effectDuration.
         string[] temp1 = jsonData["time"].ToString().Split(',');
-        time1 = int.Parse(temp1[0]);
-        time2 = int.Parse(temp1[1]);
+        replayInterval = int.Parse(temp1[0]);
+        effectDuration = int.Parse(temp1[1]);
 
         string condVal = jsonData["condition"].ToString();
         // "-1" means no condition. conditionType becomes -1 and conditionValue stays 0.

@@ -48,8 +48,8 @@ public class PropsVO : BaseVO
         this.audience = new Dictionary<int, int>();
 		this.totalAudience = 0;
         string[] temp;
-        int countVal = 0;
-        int audVal, index;
+        int topAudVal = 0;
+        int audVal, audType;
         string audienceVal = jsonData["audience"].ToString();
         // "0" means no audience data; topAudienceType and totalAudience then stay at 0.
         if (audienceVal != "0")
@@ -58,16 +58,16 @@ public class PropsVO : BaseVO
             foreach (var item in temp)
             {
                 string[] temp1 = item.Split('_');
-                index = int.Parse(temp1[0]);
+                audType = int.Parse(temp1[0]);
                 audVal = int.Parse(temp1[1]);
                 // Strict > keeps the first group on ties. "1_30,2_50,3_50" gives top 2 and
                 // totalAudience 130.
-                if (audVal > countVal)
+                if (audVal > topAudVal)
                 {
-                    this.topAudienceType = index;
-                    countVal = audVal;
+                    this.topAudienceType = audType;
+                    topAudVal = audVal;
                 }
-                this.audience.Add(index, audVal);
+                this.audience.Add(audType, audVal);
 				this.totalAudience += audVal;
             }
         }

@@ -111,7 +111,7 @@ public class SVShoppingBehavior : BaseStoreVisitorBehavior
         // items. If Heat gives 1 or less, the result is 1.
         buyCount = Random.Range(1, buyCount);
 
-        int kuCun = 0;
+        int boughtCount = 0;
 
         float waitTime = 0f;
 
@@ -119,15 +119,15 @@ public class SVShoppingBehavior : BaseStoreVisitorBehavior
         {
             // Stock limits the purchase: wanting 3 with 2 on the shelf buys 2, and the shortfall
             // triggers the feedback below.
-            kuCun = Mathf.Min(buyCount, info.caseCount);
+            boughtCount = Mathf.Min(buyCount, info.caseCount);
 
-            visitorEty.data.shoppingDic.Add(targetPID, kuCun);
+            visitorEty.data.shoppingDic.Add(targetPID, boughtCount);
 
-            targetBox.itemUI.SubProps(kuCun);
+            targetBox.itemUI.SubProps(boughtCount);
 
-            dic.Add(info.pVO.icon, kuCun);
+            dic.Add(info.pVO.icon, boughtCount);
 
-            waitTime += 0.3f * kuCun;
+            waitTime += 0.3f * boughtCount;
 
             if (targetBox.TopAudienceType == visitorType)
             {
@@ -143,7 +143,7 @@ public class SVShoppingBehavior : BaseStoreVisitorBehavior
 
         //feedback balance
         //没买够想要的
-        if(buyCount > kuCun && !targetBox.CCHasFeedBackSafe)
+        if(buyCount > boughtCount && !targetBox.CCHasFeedBackSafe)
         {
             addPraise += BaseSingle<FeedbackManager>.GetInstance().Add购物数量Feedback(visitorEty.data.sviDA.vVO.icon, visitorEty.data.floorIndex);
 

@@ -63,12 +63,12 @@ public class ShowFairResultUI : BaseUI
         RectTransform pnl_content = UIUtility.GetComponentByChild<RectTransform>(container, "pnl_content");
 
         txt_content = UIUtility.GetComponentByChild<Text>(pnl_content, "txt_content");
-        RectTransform rectTransform = UIUtility.GetComponentByChild<RectTransform>(pnl_content, "reward");
-        RectTransform rewardItem = UIUtility.GetComponentByChild<RectTransform>(rectTransform, "fame");
+        RectTransform reward = UIUtility.GetComponentByChild<RectTransform>(pnl_content, "reward");
+        RectTransform rewardItem = UIUtility.GetComponentByChild<RectTransform>(reward, "fame");
         txt_fame = UIUtility.GetComponentByChild<Text>(rewardItem, "txt_fame");
-        rewardItem = UIUtility.GetComponentByChild<RectTransform>(rectTransform, "cash");
+        rewardItem = UIUtility.GetComponentByChild<RectTransform>(reward, "cash");
         txt_cash = UIUtility.GetComponentByChild<Text>(rewardItem, "txt_cash");
-        rewardItem = UIUtility.GetComponentByChild<RectTransform>(rectTransform, "coin");
+        rewardItem = UIUtility.GetComponentByChild<RectTransform>(reward, "coin");
         txt_coin = UIUtility.GetComponentByChild<Text>(rewardItem, "txt_coin");
 
         RectTransform img_bg = UIUtility.GetComponentByChild<RectTransform>(container, "img_bg");

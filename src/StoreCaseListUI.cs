@@ -31,7 +31,7 @@ public class StoreCaseListUI : BaseUI
     Button btn_type3;           //类型按钮3
 
     List<StoreCaseListItemUI> itemList;     //Item列表
-    int pageCount = 5;      //每页item数量
+    int pageSize = 5;      //每页item数量
     Dictionary<int, List<StoreCaseInfoData>> sciDic;    //解锁陈列柜
 
     int currFloor;          //当前楼层
@@ -127,9 +127,9 @@ public class StoreCaseListUI : BaseUI
         tipUI2.transfrom.localScale = Vector3.one;
 
         itemList = new List<StoreCaseListItemUI>();
-        // Exactly pageCount item views are created once and reused for every page; pages only
+        // Exactly pageSize item views are created once and reused for every page; pages only
         // rebind data.
-        for (int i = 0; i < pageCount; i++)
+        for (int i = 0; i < pageSize; i++)
         {
             StoreCaseListItemUI item = StoreCaseListItemUI.GetNewEntity();
             item.SetParent(itemCon);
@@ -380,7 +380,7 @@ public class StoreCaseListUI : BaseUI
         List<StoreCaseInfoData> pList = GetCaseList(currType);
         // For example, 12 cases at 5 per page gives 3 pages. 0 cases gives 0 pages, so the pager
         // is hidden.
-        totalPage = Mathf.CeilToInt(pList.Count / (float)pageCount);
+        totalPage = Mathf.CeilToInt(pList.Count / (float)pageSize);
         if (type == 1)
         {
             btn_type1.image.sprite = Resources.Load<Sprite>("Image/Icon/btnTab-d");
@@ -411,8 +411,8 @@ public class StoreCaseListUI : BaseUI
 
         List<StoreCaseInfoData> pList = GetCaseList(currType);
         // Pages are 1-based. Page 2 starts at index 5.
-        int startIndex = (currPage - 1) * pageCount;
-        for (int i = 0; i < pageCount; i++)
+        int startIndex = (currPage - 1) * pageSize;
+        for (int i = 0; i < pageSize; i++)
         {
             if (pList.Count > i + startIndex)
             {
@@ -441,8 +441,8 @@ public class StoreCaseListUI : BaseUI
                 }
                 if (info.cVO.maxCount > 0)
                 {
-                    int maxCount = storeManager.GetStoreCaseCountInFloor(currFloor, info.id);
-                    if (maxCount >= info.cVO.maxCount)
+                    int floorCount = storeManager.GetStoreCaseCountInFloor(currFloor, info.id);
+                    if (floorCount >= info.cVO.maxCount)
                         islock = true;
                 }
                 itemList[i].SetLock(islock);

@@ -174,16 +174,16 @@ public class StoreEntityTipsUI
             float dis = Time.deltaTime * 50;
             aPos.y += dis;
             tip.anchoredPosition = aPos;
-            float y = autoRunnerDic[tip];
-            y -= dis;
-            if (y <= 0)
+            float remainDis = autoRunnerDic[tip];
+            remainDis -= dis;
+            if (remainDis <= 0)
             {
                 autoRunnerDic.Remove(tip);
                 Object.Destroy(tip.gameObject);
             }
             else
             {
-                autoRunnerDic[tip] = y;
+                autoRunnerDic[tip] = remainDis;
             }
         }
 

@@ -104,7 +104,7 @@ public class ConfigTests
         string news = "{\"id\":\"1\",\"title\":\"t\",\"effect\":\"\",\"beginTips\":\"\",\"endTips\":\"\",\"weight\":\"1\",\"delay\":\"0\",\"content\":\"a|b\",\"time\":\"3,4\",\"condition\":\"{0}\"}";
         NewsVO nvo = Parse<NewsVO>(news.Replace("{0}", "-1"));
         Assert.Equal(-1, nvo.conditionType);
-        Assert.Equal(4, nvo.time2);
+        Assert.Equal(4, nvo.effectDuration);
         Assert.Equal(new List<string> { "a", "b" }, nvo.contentList);
         Assert.Equal(6, Parse<NewsVO>(news.Replace("{0}", "2,6")).conditionValue);
 

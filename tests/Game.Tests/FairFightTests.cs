@@ -94,7 +94,7 @@ public class FairFightTests
     {
         OpenFairWithWang(0, 10);
         FairStoreBoxEntityData box = Box("0,0");
-        StepUntil(() => !box.isInComplete);
+        StepUntil(() => !box.isIntact);
         StepUntil(() => TestGame.Shows(Tips + "TipsFix(Clone)"));
         Assert.Empty(Store(0).waitToFixBoxList);
         Assert.False(box.IsActivity);
