@@ -142,7 +142,7 @@ public class BaseFairVisitorBusBehavior
             moveDir = -busEty.moveSpeed;
         }
         this.moveCallBackFun = _moveCallBackFun;
-        fun = new System.Action(MoveFun);
+        fun = MoveFun;
     }
 
     private void MoveFun()

@@ -42,7 +42,7 @@ public class FCDestructionBoxBehavior : BaseFairClerkBehavior
 			
 			// isDestroy marks the box as claimed by this clerk; ExitBehavior clears it again, so
 			// the claim lasts only while this behaviour is active.
-			if(!(destroyBox.isDestroy) && destroyBox.isIntact){
+			if(!destroyBox.isDestroy && destroyBox.isIntact){
 
 				// 表明被该店员破坏了
 				destroyBox.isDestroy = true;
@@ -246,7 +246,7 @@ public class FCDestructionBoxBehavior : BaseFairClerkBehavior
 			fightPos.y += 50;
 			tipUI.anchoredPosition = fightPos;
 			tipUI.localScale = Vector3.one;
-			tipUI.transform.SetParent( clerkEty.storeEty.mgr.storeUI.tipsLayer,true);
+			tipUI.SetParent( clerkEty.storeEty.mgr.storeUI.tipsLayer,true);
 		}
 	}
 
@@ -264,8 +264,8 @@ public class FCDestructionBoxBehavior : BaseFairClerkBehavior
 
 			// FairBattle returns the winner's data object, so a reference comparison with the
 			// attacker's data decides the result.
-			object winner = FairFormulaUtility.FairBattle(clerkEty.data,defClerk.data);
-			if(winner == (object)clerkEty.data){
+			ClerkData winner = FairFormulaUtility.FairBattle(clerkEty.data,defClerk.data);
+			if(winner == clerkEty.data){
 				// 攻击方赢了、、、
 				tipUI.Find("win_right").gameObject.SetActive(true);
 

@@ -57,7 +57,7 @@ public class FCFixBoxBehavior : BaseFairClerkBehavior
 			occupyCase.isFix = false;
 
 			// 维修未完成 加入待修
-			if(occupyCase.isIntact == false){
+			if(!occupyCase.isIntact){
 				clerkEty.storeEty.data.waitToFixBoxList.Add(occupyCase);
 			}
 			

@@ -35,7 +35,7 @@ public class FCRobGuestBehavior : BaseFairClerkBehavior
 			
 			// isRobGuest stops two clerks from targeting the same store; a store that is already
 			// targeted is dropped and this clerk waits.
-			if(robGuestStore.isRobGuest == false){
+			if(!robGuestStore.isRobGuest){
 				
 				// 表明被该店员看上了
 				robGuestStore.isRobGuest = true;
@@ -208,7 +208,7 @@ public class FCRobGuestBehavior : BaseFairClerkBehavior
 			fightPos.y += 50;
 			tipUI.anchoredPosition = fightPos;
 			tipUI.localScale = Vector3.one;
-			tipUI.transform.SetParent( clerkEty.storeEty.mgr.storeUI.tipsLayer,true);
+			tipUI.SetParent( clerkEty.storeEty.mgr.storeUI.tipsLayer,true);
 		}
 	}
 	
@@ -224,8 +224,8 @@ public class FCRobGuestBehavior : BaseFairClerkBehavior
 			ed.SetParameter("fsDA",robGuestStore);
 			
 			
-			object winner = FairFormulaUtility.FairBattle(clerkEty.data,defClerk.data);
-			if(winner == (object)clerkEty.data){
+			ClerkData winner = FairFormulaUtility.FairBattle(clerkEty.data,defClerk.data);
+			if(winner == clerkEty.data){
 				// 攻击方赢了、、、
 				tipUI.Find("win_right").gameObject.SetActive(true);
 				

@@ -73,7 +73,7 @@ public class FCShelvesBehavior : BaseFairClerkBehavior
 			// still holds the item and is not destroyed, for example pos "1,3" with storeIndex 1
 			// and boxIndex 3.
 			if(occupyCaseProps.caseBoxPos == (fsbDA.storeIndex+","+fsbDA.boxIndex) 
-			   && fsbDA.IsInBox && fsbDA.isDestroy == false){
+			   && fsbDA.IsInBox && !fsbDA.isDestroy){
 				// 未完成且当前位置仍符合数据  重新加入队列
 				clerkEty.storeEty.data.emptyCasePropsList.Add(occupyCaseProps);
 			}
@@ -138,7 +138,7 @@ public class FCShelvesBehavior : BaseFairClerkBehavior
 		sldUI.SetProgress(0);
 		
 		// 计算时间
-		shelvesTime = FairFormulaUtility.FairClerkShelvesTime(clerkEty.data);;
+		shelvesTime = FairFormulaUtility.FairClerkShelvesTime(clerkEty.data);
 
 		processTime =  shelvesTime;
 

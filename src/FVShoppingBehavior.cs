@@ -29,7 +29,7 @@ public class FVShoppingBehavior : BaseFairVisitorBehavior
     public override void EnterBehavior(FairVisitorEntity _visitorEty)
     {
         base.EnterBehavior(_visitorEty);
-        fun = new System.Action(Shopping);
+        fun = Shopping;
     }
 
     public override void ExitBehavior()
@@ -52,7 +52,7 @@ public class FVShoppingBehavior : BaseFairVisitorBehavior
             targetBox = keys[UnityEngine.Random.Range(0, keys.Count)];
             targetPID = visitorEty.data.targetDic[targetBox];
             visitorEty.data.targetDic.Remove(targetBox);
-            fun = new System.Action(MoveToCaseBox);
+            fun = MoveToCaseBox;
         }
         else if (visitorEty.data.shoppingDic.Count > 0)
         {
@@ -70,25 +70,25 @@ public class FVShoppingBehavior : BaseFairVisitorBehavior
         // first goes backstage and changes layer.
         if (visitorEty.storeIndex != targetBox.storeIndex || visitorEty.layerIndex != 0)
         {
-            fun = new System.Action(MoveToCasePropsLayer);
+            fun = MoveToCasePropsLayer;
             return;
         }
         // Standing point is 30 to 60 units past the box position, which spreads visitors out
         // instead of stacking them on one spot.
         float targetX = visitorEty.mgr.GetStoreBoxPos(targetBox.storeIndex, targetBox.boxIndex) + UnityEngine.Random.Range(30f, 60f);
-        MoveToPos(targetX, new System.Action(MoveToCasePropsCallBack));
+        MoveToPos(targetX, MoveToCasePropsCallBack);
     }
 
     private void MoveToCasePropsLayer()
     {
-        MoveToBackstage(new System.Action(MoveToCasePropsLayerCallBack));
+        MoveToBackstage(MoveToCasePropsLayerCallBack);
     }
 
     private void MoveToCasePropsLayerCallBack()
     {
         visitorEty.ChangeLayer(targetBox.storeIndex, 0);
         float targetX = visitorEty.mgr.GetStoreBoxPos(targetBox.storeIndex, targetBox.boxIndex) + UnityEngine.Random.Range(30f, 60f);
-        MoveToPos(targetX, new System.Action(MoveToCasePropsCallBack));
+        MoveToPos(targetX, MoveToCasePropsCallBack);
     }
 
     private void MoveToCasePropsCallBack()
@@ -128,7 +128,7 @@ public class FVShoppingBehavior : BaseFairVisitorBehavior
             tips.Clear();
             tips = null;
         }
-        fun = new System.Action(Wait);
+        fun = Wait;
         // Pause of one second of scaled time before the next target is chosen.
         waitTime = 1;
     }
@@ -138,7 +138,7 @@ public class FVShoppingBehavior : BaseFairVisitorBehavior
         waitTime -= Time.deltaTime;
         if (waitTime <= 0)
         {
-            fun = new System.Action(Shopping);
+            fun = Shopping;
         }
     }
 

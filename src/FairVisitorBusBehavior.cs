@@ -37,7 +37,7 @@ public class FairVisitorBusBehavior : BaseFairVisitorBusBehavior
 
         //开场提示
         tipUI = StoreEntityTipsUI.GetTipEntity("TipsFairWarn");
-        tipUI.SetParent(busEty.mgr.storeUI.tipsLayer.gameObject.transform);
+        tipUI.SetParent(busEty.mgr.storeUI.tipsLayer);
         tipUI.anchoredPosition = new Vector2(-246f, -559f);
         tipUI.localScale = Vector3.one;
         Transform bgU = tipUI.Find("obj");
@@ -66,7 +66,7 @@ public class FairVisitorBusBehavior : BaseFairVisitorBusBehavior
         if (waitSecond <= 0)
         {
             // Drives to x=0, which is also where bus visitors are spawned.
-            MoveToPos(0f, new System.Action(ReachCallBack));
+            MoveToPos(0f, ReachCallBack);
             GameObject.Destroy(tipUI.gameObject);
             txt = null;
             // Each entry is taken as "storeIndex,visitorType" by UnderThePassenger.
@@ -84,7 +84,7 @@ public class FairVisitorBusBehavior : BaseFairVisitorBusBehavior
     private void ReachCallBack()
     {
         underInterval = 0;
-        fun = new System.Action(UnderThePassenger);
+        fun = UnderThePassenger;
     }
 
     /// <summary>
@@ -103,7 +103,7 @@ public class FairVisitorBusBehavior : BaseFairVisitorBusBehavior
             {
                 // underInterval keeps its remainder, so WaitToLeave's 1 s wait is slightly
                 // shortened.
-                fun = new System.Action(WaitToLeave);
+                fun = WaitToLeave;
                 return;
             }
             int randomIndex = Random.Range(0, count);
@@ -121,7 +121,7 @@ public class FairVisitorBusBehavior : BaseFairVisitorBusBehavior
         {
             // Once the threshold is passed this sets a new move on the same frame, which replaces
             // fun, so MoveToPos runs only once.
-            MoveToPos(550f, new System.Action(LeaveCallBack));
+            MoveToPos(550f, LeaveCallBack);
         }
     }
 

@@ -20,20 +20,16 @@ public class FloorThemeVO : BaseVO
         // effect and condition are each split by '|', and every piece is handed to the
         // BaseEffectData or BaseFloorConditionData constructor.
         string[] temp = jsonData["effect"].ToString().Split('|');
-        BaseEffectData effd;
         foreach (var item in temp)
         {
-            effd = new BaseEffectData(item);
-            effectList.Add(effd);
+            effectList.Add(new BaseEffectData(item));
         }
 
         condList = new List<BaseFloorConditionData>();
         temp = jsonData["condition"].ToString().Split('|');
-        BaseFloorConditionData condd;
         foreach (var item in temp)
         {
-            condd = new BaseFloorConditionData(item);
-            condList.Add(condd);
+            condList.Add(new BaseFloorConditionData(item));
         }
     }
 

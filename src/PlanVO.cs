@@ -23,7 +23,7 @@ public class PlanVO : BaseVO
         this.type = int.Parse(jsonData["type"].ToString());
         this.value = int.Parse(jsonData["value"].ToString());
         this.time = int.Parse(jsonData["time"].ToString());
-        this.desc = jsonData["desc"].ToString(); ;
+        this.desc = jsonData["desc"].ToString();
 
         string[] temp;
         string costVal = jsonData["cost"].ToString();

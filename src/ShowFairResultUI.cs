@@ -171,7 +171,7 @@ public class ShowFairResultUI : BaseUI
             clerk2.HideUI();
         }
 
-        txt_content.text = "我们的销量：" + _fsDA.sellCount + "\n排名：第 " + _fsDA.sellRank+"";
+        txt_content.text = "我们的销量：" + _fsDA.sellCount + "\n排名：第 " + _fsDA.sellRank;
 
         int fame = FairFormulaUtility.FairRewardFame(_fsDA.sellRank, _fsDA.sellCount);
         int money = FairFormulaUtility.FairRewardMoney(_fsDA.sellRank, _fsDA.sellCount);

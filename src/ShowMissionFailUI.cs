@@ -62,7 +62,7 @@ public class ShowMissionFailUI : BaseUI
         // The clerk image is a newly created entity, parented under the "ClerkImageUI" slot and
         // centred there.
         clerkUI = ClerkImageUI.GetNewEntity();
-        clerkUI.transfrom.SetParent(container.Find("ClerkImageUI") as RectTransform);
+        clerkUI.transfrom.SetParent(container.Find("ClerkImageUI"));
         clerkUI.transfrom.anchoredPosition = Vector2.zero;
         // Its Animator is destroyed so the portrait stays still in this panel. Destroy takes
         // effect at the end of the frame.

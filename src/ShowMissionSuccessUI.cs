@@ -65,7 +65,7 @@ public class ShowMissionSuccessUI : BaseUI
         // A new clerk entity is placed in the "ClerkImageUI" slot at zero offset, and its Animator
         // is removed so the image stays static.
         clerkUI = ClerkImageUI.GetNewEntity();
-        clerkUI.transfrom.SetParent(container.Find("ClerkImageUI") as RectTransform);
+        clerkUI.transfrom.SetParent(container.Find("ClerkImageUI"));
         clerkUI.transfrom.anchoredPosition = Vector2.zero;
         GameObject.Destroy(clerkUI.gameObject.GetComponentInChildren<Animator>());
         talkUI = new TalkUI(container.Find("popTalk").gameObject);

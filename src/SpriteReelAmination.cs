@@ -84,11 +84,11 @@ public class SpriteReelAmination
         if (isPlaying) return;
         if (moveSpeed > 0)
         {
-            runnerFun = new System.Action(MoveRightFun);
+            runnerFun = MoveRightFun;
         }
         else if (moveSpeed < 0)
         {
-            runnerFun = new System.Action(MoveLeftFun);
+            runnerFun = MoveLeftFun;
         }
         else
         {
@@ -208,11 +208,11 @@ public class SpriteReelAmination
             {
                 if (moveSpeed > 0)
                 {
-                    runnerFun = new System.Action(MoveRightFun);
+                    runnerFun = MoveRightFun;
                 }
                 else if (moveSpeed < 0)
                 {
-                    runnerFun = new System.Action(MoveLeftFun);
+                    runnerFun = MoveLeftFun;
                 }
                 else
                 {

@@ -261,9 +261,8 @@ public class StoreCaseListUI : BaseUI
     {
         if (selectItem != null && onSelectDispatcher != null)
         {
-            StoreCaseInfoData storeCaseInfoData = selectItem.sciDA;
             EventData data = new EventData();
-            data.SetParameter("sciDA", storeCaseInfoData);
+            data.SetParameter("sciDA", selectItem.sciDA);
             onSelectDispatcher.Dispatcher(data);
             // The event data is cleaned right after dispatch, so listeners must copy any parameter
             // they keep.

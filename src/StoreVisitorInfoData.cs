@@ -23,7 +23,7 @@ public class StoreVisitorInfoData : BaseVO
     private int _isNew;//是否是新访客 0 否 1是
 	public bool isNew
 	{
-		get{return _isNew==0?false:true;}
+		get{return _isNew!=0;}
 		set{_isNew = value?1:0;}
 	}
     public bool isOpen;//是否已开启
