@@ -142,7 +142,7 @@ public class StoreTruckMgr
 	private void CreateNewTruck ()
 	{
 		// 到晚上20点时候，不在进行订货。
-		if (BaseSingle<GameManager>.GetInstance ().GamePassTime % 86400 < 72000) {
+		if (BaseSingle<GameManager>.GetInstance ().GamePassTime % GameConst.DAY_SECONDS < 72000) {
 			List<StorePropsInfoData> pList = BaseSingle<MyStoreManager>.GetInstance ().needPlaceAnOrderProps;
 			//如果补给商品数量大于0.
 			if (pList.Count > 0) {

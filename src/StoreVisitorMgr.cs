@@ -18,12 +18,12 @@ public class StoreVisitorMgr
 
         visitorStorePosYDic = new Dictionary<int, float>();
         // Y positions for layers 0 to 5; layer 6 (street) uses its own fixed Y in SetVisitorLayer.
-        visitorStorePosYDic[0] = 411;
-        visitorStorePosYDic[1] = 244;
-        visitorStorePosYDic[2] = 77;
-        visitorStorePosYDic[3] = -89;
-        visitorStorePosYDic[4] = -254;
-        visitorStorePosYDic[5] = -426;
+        visitorStorePosYDic[0] = GameConst.STORE_LAYER_POS_Y[0];
+        visitorStorePosYDic[1] = GameConst.STORE_LAYER_POS_Y[1];
+        visitorStorePosYDic[2] = GameConst.STORE_LAYER_POS_Y[2];
+        visitorStorePosYDic[3] = GameConst.STORE_LAYER_POS_Y[3];
+        visitorStorePosYDic[4] = GameConst.STORE_LAYER_POS_Y[4];
+        visitorStorePosYDic[5] = GameConst.STORE_LAYER_POS_Y[5];
 
         visitorList = new List<StoreVisitorEntity>();
     }
